@@ -20,7 +20,7 @@ namespace MileBex
         public AccessOperate()
         {
             //access程序
-            Type objAccType = Type.GetTypeFromProgID("Access.Application");
+            Type objAccType = Type.GetTypeFromProgID("Access.Application") ?? Type.GetType("Access.Application, Access");
             if (objAccType == null)
             {
                 throw new NotSupportedException("Access程序没有安装。");
@@ -45,7 +45,7 @@ namespace MileBex
         public AccessOperate(string AccFilePath)
         {
             //access程序
-            Type objAccType = Type.GetTypeFromProgID("Access.Application");
+            Type objAccType = Type.GetTypeFromProgID("Access.Application") ?? Type.GetType("Access.Application, Access");
             if (objAccType == null)
             {
                 throw new NotSupportedException("Access程序没有安装。");

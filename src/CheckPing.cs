@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using Inm.Helper;
 using System.IO;
 namespace MileBex
 {
@@ -43,7 +42,7 @@ namespace MileBex
             }
             Loger.LogNote(string.Format("[CheckQueryName]已经执行完约定的检测工作"));
             // The database path is TestPath and DbName joined with a backslash.
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckQueryName]要打开的数据库路径为： " + path);
             AccessOperate accOper = null;
             object currDb = null;
@@ -114,7 +113,7 @@ namespace MileBex
                 return 0;
             }
             Loger.LogNote(string.Format("[CheckQueryType]已经执行完约定的检测工作"));
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckQueryType]要打开的数据库路径为： " + path);
             try
             {
@@ -178,10 +177,9 @@ namespace MileBex
                 {
                     if (otherTable.Rows[i]["Procedure_name"].ToString().ToLower().Trim() == com.MoreLst[0].ToString().Trim().ToLower())
                     {
-                        // An empty keyword only passes here when procedure_type is "3". So a
-                        // select or union query stored as a procedure still needs that type to be
-                        // accepted.
-                        if (otherTable.Rows[i]["Procedure_definition"].ToString().ToLower().Contains(queryTextType) || (queryTextType == "" && otherTable.Rows[i]["procedure_type"].ToString() == "3"))
+                        // A keyword must appear in the SQL; an empty keyword (select or union)
+                        // passes only when procedure_type is "3", so a stored action query fails.
+                        if ((queryTextType != "" && otherTable.Rows[i]["Procedure_definition"].ToString().ToLower().Contains(queryTextType)) || (queryTextType == "" && otherTable.Rows[i]["procedure_type"].ToString() == "3"))
                         {
                             Loger.LogNote("[CheckQueryType]查询类型设置正确");
                             return com.QValue;
@@ -220,7 +218,7 @@ namespace MileBex
                 Loger.LogNote("[CheckQueryResult]约定的行数不符合要求,该约定必须大于1行！");
                 return 0;
             }
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             DataTable queryTable = null;
             Loger.LogNote("[CheckQueryDefAcc]要打开的数据库路径为： " + path);
             try
@@ -433,7 +431,7 @@ namespace MileBex
             }
             try
             {
-                string path = com.TestPath + "\\" + com.DbName;
+                string path = Path.Combine(com.TestPath, com.DbName);
                 help.openConnection(path);
                 string[] restrictions = { null, null, com.MoreLst[0].ToString() };
                 Loger.LogNote("[CheckQueryResult]开始获取视图信息");
@@ -504,10 +502,9 @@ namespace MileBex
                         bool isRight = false;
                         string correct = com.RowLst[j + 1].ToString().Split(new char[] { '|' })[use].Trim().ToLower();
                         // A "*" in an expected cell accepts any value.
-                        if (dbTable.Rows[j][use].ToString().Trim().ToLower() == correct || correct == "*")
+                        if (dbTable.Rows[j][i].ToString().Trim().ToLower() == correct || correct == "*")
                         {
                             isRight = true;
-                            break;
                         }
                         else  //这里为了适应日期的比较
                         {
@@ -517,11 +514,10 @@ namespace MileBex
                             try
                             {
                                 correct = DateTime.Parse(correct).ToString("yyyy-MM-dd");
-                                string dif = DateTime.Parse(dbTable.Rows[j][use].ToString().Trim()).ToString("yyyy-MM-dd");
+                                string dif = DateTime.Parse(dbTable.Rows[j][i].ToString().Trim()).ToString("yyyy-MM-dd");
                                 if (correct == dif)
                                 {
                                     isRight = true;
-                                    break;
                                 }
                             }
                             catch { }
@@ -570,7 +566,7 @@ namespace MileBex
                 Loger.LogNote("[CheckQueryPar]约定第6项书写有误,该项必须是大于0的数值！");
                 return 0;
             }
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckQueryPar]数据库路径" + path + "！");
             try
             {
@@ -682,7 +678,7 @@ namespace MileBex
                 Loger.LogNote("[CheckQueryRule]约定的行数不符合要求,该约定必须大于1行！");
                 return 0;
             }
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckQueryRule]数据库路径" + path + "！");
             try
             {
@@ -760,7 +756,7 @@ namespace MileBex
         /// <returns></returns>
         public int CheckExistFile(WyAccessCom com)
         {
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             if (!File.Exists(path))
             {
                 Loger.LogNote("[CheckExistFile]不存在文件" + path + "！");
@@ -802,7 +798,7 @@ namespace MileBex
                 Loger.LogNote("[CheckReportName]约定第一行项数不符合要求,该行必须有5项组成！");
                 return 0;
             }
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckReportName]数据库路径" + path + "！");
             AccessOperate accOper = null;
             object reportDefs = null;
@@ -864,7 +860,7 @@ namespace MileBex
                     Loger.LogNote("[CheckReportType]约定第一行项数不符合要求,该行必须有6项组成！");
                     return 0;
                 }
-                accOper = new AccessOperate(com.TestPath + "\\" + com.DbName);
+                accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 reportDefs = accOper.GetPorperty(accOper.AccDBs, "AllReports");
                 countObj = accOper.GetPorperty(reportDefs, "Count");
                 for (int i = 0; i < int.Parse(countObj.ToString()); i++)
@@ -1002,7 +998,7 @@ namespace MileBex
                     Loger.LogNote("[CheckFormButton]约定第一行项数不符合要求,该行必须有6项组成！");
                     return 0;
                 }
-                accOper = new AccessOperate(com.TestPath + "\\" + com.DbName);
+                accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 formDefs = accOper.GetPorperty(accOper.AccDBs, "AllForms");
                 countObj = accOper.GetPorperty(formDefs, "Count");
                 for (int i = 0; i < int.Parse(countObj.ToString()); i++)
@@ -1081,7 +1077,7 @@ namespace MileBex
                     return 0;
                 }
 
-                accOper = new AccessOperate(com.TestPath + "\\" + com.DbName);
+                accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 // Any kind other than "1" or "2" leaves formDefs null. The Count call below then
                 // throws, and the check scores 0.
                 if (com.MoreLst[0].ToString().Trim() == "1")
@@ -1162,7 +1158,7 @@ namespace MileBex
                 Loger.LogNote("[CheckFormName]约定第一行项数不符合要求,该行必须有5项组成！");
                 return 0;
             }
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckFormName]数据库路径" + path + "！");
             AccessOperate accOper = null;
             object formDefs = null;
@@ -1228,7 +1224,7 @@ namespace MileBex
                     return 0;
                 }
 
-                accOper = new AccessOperate(com.TestPath + "\\" + com.DbName);
+                accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 if (com.MoreLst[0].ToString().Trim() == "1")
                 {
                     formDefs = accOper.GetPorperty(accOper.AccDBs, "AllForms");
@@ -1347,7 +1343,7 @@ namespace MileBex
                     return 0;
                 }
 
-                accOper = new AccessOperate(com.TestPath + "\\" + com.DbName);
+                accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 if (com.MoreLst[0].ToString().Trim() == "1")
                 {
                     FormDefs = accOper.GetPorperty(accOper.AccDBs, "AllForms");
@@ -1452,7 +1448,7 @@ namespace MileBex
                     Loger.LogNote("[CheckMacroName]约定第一行项数不符合要求,该行必须有5项组成！");
                     return 0;
                 }
-                accOper = new AccessOperate(com.TestPath + "\\" + com.DbName);
+                accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 macroDefs = accOper.GetPorperty(accOper.AccDBs, "AllMacros");
                 countObj = accOper.GetPorperty(macroDefs, "Count");
                 for (int i = 0; i < int.Parse(countObj.ToString()); i++)
@@ -1518,7 +1514,7 @@ namespace MileBex
                 Loger.LogNote("[FieldProperty]约定的行数不符合要求,该约定必须大于1行！");
                 return 0;
             }
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[FieldProperty]数据库路径" + path + "！");
             AccessOperate accOper = null;
             object currDb = null;
@@ -1907,7 +1903,7 @@ namespace MileBex
             }
             AccessOperate accOper = null;
             bool zFind = false;
-            string path = com.TestPath + "\\" + com.DbName;
+            string path = Path.Combine(com.TestPath, com.DbName);
             object currDb = null;
             object queryDefs = null;
             object queryCount = null;
@@ -2086,7 +2082,7 @@ namespace MileBex
             {
                 bool zc = true;
                 // This method has no finally block, so Access is not quit here.
-                accOper = new AccessOperate(com.TestPath + "\\" + com.DbName);
+                accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 foreach (string str in com.RowLst)
                 {
                     // Each RowLst entry has the form OptionName=Value. The value returned by

@@ -97,7 +97,7 @@ namespace MileBex
             }
             Loger.LogNote("[CheckPrimaryAcc]已经执行完约定的检测工作");
 
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckPrimaryAcc]要打开的数据库路径为： " + dbCompletePath);
             AccessHelper acc = new AccessHelper();
             try
@@ -217,7 +217,7 @@ namespace MileBex
             }
 
             AccessHelper acc = new AccessHelper();
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
 
             AccessOperate objAccess = null;
             Object objAccDB = null;
@@ -1052,7 +1052,7 @@ namespace MileBex
             }
 
             AccessHelper acc = new AccessHelper();
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckFieldAcc]要打开的数据库路径为： " + dbCompletePath);
             try
             {
@@ -1579,7 +1579,7 @@ namespace MileBex
                 return 0;
             }
 
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckDBDefAcc]要打开的数据库路径为： " + dbCompletePath);
             try
             {
@@ -1724,7 +1724,7 @@ namespace MileBex
                 return 0;
             }
 
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckTableDefDel]要打开的数据库路径为： " + dbCompletePath);
             try
             {
@@ -1814,7 +1814,7 @@ namespace MileBex
                 Loger.LogNote("[CheckIndexAcc]" + com.ConventionName + "约定第3项书写有误！权值应该是一个大于0的整数！");
                 return 0;
             }
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckIndexAcc]要打开的数据库路径为： " + dbCompletePath);
             try
             {
@@ -1964,7 +1964,7 @@ namespace MileBex
                 Loger.LogNote("[CheckRelationAcc]" + com.ConventionName + "约定第3项书写有误！权值应该是一个大于0的整数！");
                 return 0;
             }
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
             Loger.LogNote("[CheckRelationAcc]要打开的数据库路径为： " + dbCompletePath);
             try
             {
@@ -2078,7 +2078,7 @@ namespace MileBex
         {
             //检查表中是否存在约定的表间关系
             bool isExist=false;
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
 
             int weightNo = com.QValue;
             bool IfNumber = this.isNumber(weightNo.ToString());
@@ -2375,7 +2375,7 @@ namespace MileBex
         public int Acc_CheckFieldSetAttr(WyAccessCom com)
         {
             bool contains = false;
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
 
             int weightNo = com.QValue;
             bool IfNumber = this.isNumber(weightNo.ToString());
@@ -2568,7 +2568,7 @@ namespace MileBex
         public int Acc_TableAttr(WyAccessCom com)
         {
             bool contains = false;
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
 
             int weightNo = com.QValue;
             AccessHelper acc = null;
@@ -2639,7 +2639,7 @@ namespace MileBex
         public int Acc_CheckTableValidation(WyAccessCom com)
         {
             bool flag = false;
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
             int weightNo = com.QValue;
             bool IfNumber = this.isNumber(weightNo.ToString());
             if (IfNumber == false)
@@ -2749,7 +2749,7 @@ namespace MileBex
                 Loger.LogNote("[FormProperty]" + com.ConventionName + "约定第3项书写有误！权值应该是一个大于0的整数！");
                 return 0;
             }
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
 
             AccessOperate objAccess = null;
             Object objAllForms = null;
@@ -2967,7 +2967,7 @@ namespace MileBex
         public int CheckQueryOrder(WyAccessCom com)
         {
             bool contains = false;
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
 
             int weightNo = com.QValue;
             bool IfNumber = this.isNumber(weightNo.ToString());
@@ -3110,7 +3110,7 @@ namespace MileBex
         public int CheckCheckBox(WyAccessCom com)
         {
             bool isExist = false;
-            string dbCompletePath = com.TestPath + "\\" + com.DbName;
+            string dbCompletePath = Path.Combine(com.TestPath, com.DbName);
 
             int weightNo = com.QValue;
             bool IfNumber = this.isNumber(weightNo.ToString());

@@ -30,7 +30,7 @@ namespace MileBex
             string strErr = string.Empty;
            
             string strModType = string.Empty;
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             AccessOperate AccOper = null;
 
@@ -476,7 +476,7 @@ namespace MileBex
             object obAccCons = null;
             object objects = null;
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             #region  "判断出入标志位是否正确"
             
@@ -682,7 +682,7 @@ namespace MileBex
             string strFrmName = string.Empty;
             string strConName = string.Empty;
             AccessOperate AccOper = null;
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             if (wyc.MoreLst.Count < 3)
             {
@@ -975,7 +975,7 @@ namespace MileBex
             string strRit = string.Empty;
             string strFor = string.Empty;
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             #region  "判断出入标志位是否正确"
             
@@ -1648,7 +1648,7 @@ namespace MileBex
             object objconItem = null;
 
             AccessOperate AccOper = null;
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             #region  "判断出入标志位是否正确"
 
@@ -1965,7 +1965,7 @@ namespace MileBex
             AccessOperate AccOper = null;
             string ExceptMsg = string.Empty;
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             #region  "判断出入标志位是否正确"
 
@@ -2189,7 +2189,7 @@ namespace MileBex
 
             AccessOperate AccOper = null;
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
             #endregion
 
             #region  "判断出入标志位是否正确"
@@ -2647,7 +2647,7 @@ namespace MileBex
             string strFor = string.Empty;
             //应该包含3项
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             if (wyc.MoreLst.Count < 3)
             {
@@ -2807,7 +2807,7 @@ namespace MileBex
 
             string strFrmName = string.Empty;
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
             #region  "判断出入标志位是否正确"
             if (wyc.MoreLst.Count < 2)
@@ -2947,7 +2947,7 @@ namespace MileBex
             AccessOperate AccOper = null;
             bool blamacc = false;
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
             #region  "判断出入标志位是否正确"
 
             if (wyc.MoreLst.Count < 1)
@@ -3051,7 +3051,7 @@ namespace MileBex
             string strFor = string.Empty;
 
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
             #region  "判断出入标志位是否正确"
 
             //应该包含3项
@@ -3385,7 +3385,7 @@ namespace MileBex
             long j = 0;
             long lStart = 0;
             string strEdit = string.Empty;
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
             bool bytalias = false;
             try
             {
@@ -3825,7 +3825,7 @@ namespace MileBex
             string strFor = string.Empty;
 
 
-            string strFullName = wyc.TestPath + "\\" + wyc.DbName;
+            string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
             #region  "判断出入标志位是否正确"
 
             //应该包含3项
