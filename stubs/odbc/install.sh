@@ -22,15 +22,15 @@ if ((${#missing[@]})); then
     apt-get install -y -qq --no-install-recommends "${missing[@]}" >/dev/null
 fi
 
-# 2. Build the shim (only when shim.c is newer than the library).
+# 2. Build the shim (only when shim.c or this script is newer than the library).
 drvdir="/usr/lib/$(gcc -print-multiarch)/odbc"
 [[ -f "$drvdir/libsqlite3odbc.so" ]] || { echo "install.sh: $drvdir/libsqlite3odbc.so not found" >&2; exit 1; }
-if [[ ! -f "$lib" || "$here/shim.c" -nt "$lib" ]]; then
+if [[ ! -f "$lib" || "$here/shim.c" -nt "$lib" || "$here/install.sh" -nt "$lib" ]]; then
     mkdir -p "$out"
-    gcc -shared -fPIC -O2 -Wall -o "$lib.tmp" "$here/shim.c" \
+    gcc -shared -fPIC -O2 -Wall -o "$lib.$$" "$here/shim.c" \
         -DSQLITE_ODBC="\"$drvdir/libsqlite3odbc.so\"" \
         -Wl,--no-as-needed -L"$drvdir" -l:libsqlite3odbc.so -Wl,-rpath,"$drvdir"
-    mv -f "$lib.tmp" "$lib"
+    mv -f "$lib.$$" "$lib"
     echo "install.sh: built $lib"
 fi
 

@@ -13,8 +13,11 @@
  * Lengths: SQLDriverConnectW, SQLExecDirectW and SQLGetDiagRecW count SQLWCHARs; SQLColAttributeW,
  * SQLGetInfoW, SQLGetDiagFieldW and the attribute setters count bytes (the ODBC rule for
  * functions whose buffer may hold a string or a number). The narrow functions count bytes.
+ * SQLSetConnectAttrW, SQLSetStmtAttrW and SQLGetConnectAttrW (System.Data.Odbc asks it whether the
+ * connection is dead after an error) pass straight through: only numeric attributes are used.
  */
 #include <dlfcn.h>
+#include <pthread.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
@@ -210,24 +213,49 @@ SQLRETURN SQL_API SQLGetInfoW(SQLHDBC hdbc, SQLUSMALLINT type, SQLPOINTER value,
     return rc;
 }
 
-/* DIAG_ONE: the SQLite driver keeps one diagnostic record per handle and forgets it once asked for
-   record 2. unixODBC asks for records 1, 2, ... right after a failing call, so the message would be
-   gone when the application asks; record 2 and later are therefore answered here. */
+/* Diagnostics. The SQLite driver keeps one record per handle and forgets its message and native
+   code once they have been read (by SQLGetDiagRec or SQLGetDiagField), while unixODBC reads record 1
+   right after a failing call and again when the application asks. So the last record read for each
+   handle is kept here and given again while the driver has none; unixODBC asks the driver only when
+   the handle's last call left diagnostics, and that call's first read replaces the kept record. */
+struct diag { SQLHANDLE h; SQLCHAR state[6]; SQLINTEGER native; char msg[2048]; SQLSMALLINT len; };
+static struct diag diags[16];
+static unsigned diag_next;
+static pthread_mutex_t diag_lock = PTHREAD_MUTEX_INITIALIZER;
+
+static SQLRETURN diag_rec1(SQLSMALLINT htype, SQLHANDLE h, struct diag *d)
+{
+    NARROW(SQLGetDiagRec);
+    memset(d, 0, sizeof *d);
+    d->h = h;
+    SQLRETURN rc = p(htype, h, 1, d->state, &d->native, (SQLCHAR *)d->msg, sizeof d->msg, &d->len);
+    if (d->len < 0 || d->len >= (SQLSMALLINT)sizeof d->msg) d->len = (SQLSMALLINT)strlen(d->msg);
+    pthread_mutex_lock(&diag_lock);
+    struct diag *kept = NULL;
+    for (size_t i = 0; i < sizeof diags / sizeof *diags; i++) if (diags[i].h == h) kept = &diags[i];
+    if (SQL_SUCCEEDED(rc)) {
+        *(kept ? kept : &diags[diag_next++ % (sizeof diags / sizeof *diags)]) = *d;
+        rc = SQL_SUCCESS;
+    } else if (rc == SQL_NO_DATA && kept) {
+        *d = *kept;
+        rc = SQL_SUCCESS;
+    }
+    pthread_mutex_unlock(&diag_lock);
+    return rc;
+}
+
 SQLRETURN SQL_API SQLGetDiagRecW(SQLSMALLINT htype, SQLHANDLE h, SQLSMALLINT rec, SQLWCHAR *state,
                                  SQLINTEGER *native, SQLWCHAR *msg, SQLSMALLINT chars, SQLSMALLINT *outchars)
 {
-    NARROW(SQLGetDiagRec);
-    if (rec > 1) return SQL_NO_DATA;                   /* see DIAG_ONE */
-    SQLCHAR st[6] = "";
-    SQLSMALLINT len = 0;
-    char *buf = malloc(STRMAX);
-    if (!buf) return SQL_ERROR;
-    SQLRETURN rc = p(htype, h, rec, st, native, (SQLCHAR *)buf, STRMAX, &len);
-    if (SQL_SUCCEEDED(rc) && state) to_utf16((char *)st, (SQLLEN)strlen((char *)st), state, 6);
+    struct diag d;
+    if (rec > 1) return SQL_NO_DATA;                   /* the driver never has more than one */
+    SQLRETURN rc = diag_rec1(htype, h, &d);
+    if (!SQL_SUCCEEDED(rc)) return rc;
+    if (state) to_utf16((char *)d.state, (SQLLEN)strlen((char *)d.state), state, 6);
+    if (native) *native = d.native;
     SQLLEN need = 0;
-    rc = put_wide(rc, buf, len < STRMAX ? len : STRMAX - 1, msg, chars > 0 ? chars : 0, &need);
-    if (SQL_SUCCEEDED(rc) && outchars) *outchars = (SQLSMALLINT)need;
-    free(buf);
+    rc = put_wide(rc, d.msg, d.len, msg, chars > 0 ? chars : 0, &need);
+    if (outchars) *outchars = (SQLSMALLINT)need;
     return rc;
 }
 
@@ -235,17 +263,26 @@ SQLRETURN SQL_API SQLGetDiagFieldW(SQLSMALLINT htype, SQLHANDLE h, SQLSMALLINT r
                                    SQLPOINTER value, SQLSMALLINT bytes, SQLSMALLINT *outbytes)
 {
     NARROW(SQLGetDiagField);
-    if (rec > 1) return SQL_NO_DATA;                   /* see DIAG_ONE */
-    if (id != SQL_DIAG_SQLSTATE && id != SQL_DIAG_MESSAGE_TEXT && id != SQL_DIAG_CLASS_ORIGIN
-        && id != SQL_DIAG_SUBCLASS_ORIGIN && id != SQL_DIAG_CONNECTION_NAME && id != SQL_DIAG_SERVER_NAME
-        && id != SQL_DIAG_DYNAMIC_FUNCTION)
+    if (rec > 1) return SQL_NO_DATA;
+    SQLLEN cap = bytes > 0 ? bytes / 2 : 0, need = 0;
+    if (rec == 1 && (id == SQL_DIAG_SQLSTATE || id == SQL_DIAG_MESSAGE_TEXT || id == SQL_DIAG_NATIVE)) {
+        struct diag d;
+        SQLRETURN rc = diag_rec1(htype, h, &d);
+        if (!SQL_SUCCEEDED(rc)) return rc;
+        if (id == SQL_DIAG_NATIVE) { if (value) *(SQLINTEGER *)value = d.native; return rc; }
+        rc = id == SQL_DIAG_SQLSTATE ? put_wide(rc, (char *)d.state, (SQLLEN)strlen((char *)d.state), value, cap, &need)
+                                     : put_wide(rc, d.msg, d.len, value, cap, &need);
+        if (outbytes) *outbytes = (SQLSMALLINT)(need * 2);
+        return rc;
+    }
+    if (id != SQL_DIAG_CLASS_ORIGIN && id != SQL_DIAG_SUBCLASS_ORIGIN && id != SQL_DIAG_CONNECTION_NAME
+        && id != SQL_DIAG_SERVER_NAME && id != SQL_DIAG_DYNAMIC_FUNCTION)
         return p(htype, h, rec, id, value, bytes, outbytes);
     SQLSMALLINT len = 0;
     char *buf = malloc(STRMAX);
     if (!buf) return SQL_ERROR;
     SQLRETURN rc = p(htype, h, rec, id, buf, STRMAX, &len);
-    SQLLEN need = 0;
-    rc = put_wide(rc, buf, len < STRMAX ? len : STRMAX - 1, value, bytes > 0 ? bytes / 2 : 0, &need);
+    rc = put_wide(rc, buf, len < STRMAX ? len : STRMAX - 1, value, cap, &need);
     if (SQL_SUCCEEDED(rc) && outbytes) *outbytes = (SQLSMALLINT)(need * 2);
     free(buf);
     return rc;
@@ -255,6 +292,13 @@ SQLRETURN SQL_API SQLSetConnectAttrW(SQLHDBC hdbc, SQLINTEGER attr, SQLPOINTER v
 {
     NARROW(SQLSetConnectAttr);
     return p(hdbc, attr, value, len);
+}
+
+SQLRETURN SQL_API SQLGetConnectAttrW(SQLHDBC hdbc, SQLINTEGER attr, SQLPOINTER value, SQLINTEGER len,
+                                     SQLINTEGER *outlen)
+{
+    NARROW(SQLGetConnectAttr);
+    return p(hdbc, attr, value, len, outlen);
 }
 
 SQLRETURN SQL_API SQLSetStmtAttrW(SQLHSTMT hstmt, SQLINTEGER attr, SQLPOINTER value, SQLINTEGER len)
