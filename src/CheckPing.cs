@@ -1954,18 +1954,8 @@ namespace MileBex
                     // becomes "select * into temp_result from t".
                     viewDef = viewDef.Replace(com.MoreLst[1].ToString().ToLower(), "temp_" + com.MoreLst[1].ToString().ToLower());
                 }
-                DataTable dbTable = help.dataTable(viewDef, path);
-                // When the table was new, the DataTable name is checked against the expected table
-                // name. This comparison relies on help.dataTable returning the created table's
-                // name.
-                if (!zFind)
-                {
-                    if (dbTable.TableName.ToLower() != com.MoreLst[1].ToString().Trim().ToLower())
-                    {
-                        Loger.LogNote("[CheckQueryNewTable]设置的表名不对！");
-                        return 0;
-                    }
-                }
+                help.excuteSql(viewDef, path);
+                DataTable dbTable;
                 string[] correctRow = com.RowLst[0].ToString().Split(new char[] { '|' });
                 if (zFind)
                 {
@@ -2007,10 +1997,9 @@ namespace MileBex
                     {
                         bool isRight = false;
                         string correct = com.RowLst[j + 1].ToString().Split(new char[] { '|' })[use].Trim().ToLower();
-                        if (dbTable.Rows[j][use].ToString().Trim().ToLower() == correct || correct == "*")
+                        if (dbTable.Rows[j][i].ToString().Trim().ToLower() == correct || correct == "*")
                         {
                             isRight = true;
-                            break;
                         }
                         else  //这里为了适应日期的比较
                         {
@@ -2019,11 +2008,10 @@ namespace MileBex
                             try
                             {
                                 DateTime d1 = Convert.ToDateTime(correct);
-                                DateTime d2 = Convert.ToDateTime(dbTable.Rows[j][use].ToString().Trim().ToLower());
+                                DateTime d2 = Convert.ToDateTime(dbTable.Rows[j][i].ToString().Trim().ToLower());
                                 if (d1 == d2)
                                 {
                                     isRight = true;
-                                    break;
                                 }
                             }
                             catch { }

@@ -376,6 +376,7 @@ namespace MileBex
                                 return weightNo;
                             }
                             //此时的fields没有“$”,以此fields[0]为字段名称查询
+                            flag = false;
                             foreach (FieldInfo fieldInfo in infos)
                             {
                                 if (fieldInfo.ColumnName == fields[0])
@@ -505,9 +506,9 @@ namespace MileBex
                             }
                             else                                                                 //否
                             {
-                                // The code "11" passes only for the lowercase text "true" or
-                                // "false". The result of ToString is case-sensitive here.
-                                if (dt[0][columnName].ToString() == "true" || dt[0][columnName].ToString() == "false")
+                                // The code "11" passes for a Yes/No value, whose text reads
+                                // True or False; it is compared lower-cased.
+                                if (dt[0][columnName].ToString().ToLower() == "true" || dt[0][columnName].ToString().ToLower() == "false")
                                 {
                                     flag = true; break;
                                 }
@@ -1511,6 +1512,10 @@ namespace MileBex
 
                                     }
                                     
+                                    if (!flag1)
+                                    {
+                                        break;
+                                    }
                                     continue;
                                 }
                                 else
@@ -1529,6 +1534,10 @@ namespace MileBex
                                             flag1 = false;
                                             break;
                                         }
+                                    }
+                                    if (!flag1)
+                                    {
+                                        break;
                                     }
                                 }
                             }
@@ -2418,6 +2427,7 @@ namespace MileBex
                     {
                         foreach (object value in com.RowLst)
                         {
+                            contains = false;
                             string propName = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[0].Trim();
                             // Only the text before the second "=" is used as the value, so
                             // "Format=a=b" is compared as "a".
@@ -2460,9 +2470,6 @@ namespace MileBex
                                 {
                                 }
                             }
-                            // The first entry whose property is not matched stops the entries.
-                            // Entries are not reset per field, so a true from an earlier entry
-                            // carries into later ones.
                             if (!contains)
                             {
                                 break;
@@ -2480,6 +2487,7 @@ namespace MileBex
                     {
                         foreach (object value in com.RowLst)
                         {
+                            contains = false;
                             string propName = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[0].Trim();
                             string propValue = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[1].Trim();
                             objFields = objAccess.GetPorperty(objQueryDef, "Fields");
@@ -2585,6 +2593,7 @@ namespace MileBex
                 tableInfoDic = acc.GetTableAttribute(com.TableName, dbCompletePath);
                 foreach (object value in com.RowLst)
                 {
+                    contains = false;
                     string nameValue = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[0].Trim();
                     string attrValue = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[1].Trim();
                     foreach (string keyValue in tableInfoDic.Keys)
@@ -2665,11 +2674,10 @@ namespace MileBex
                 objTableDef = objAccess.GetPorperty(objAccDB, "TableDefs", new object[] { com.MoreLst[0].ToString() });
                 foreach (object value in com.RowLst)
                 {
-                    // Only the text between the first and second space is compared. A value
-                    // containing spaces is cut at the first one, so "VR >0 And <10" is compared as
-                    // ">0".
+                    // The value is the whole rest of the line after the keyword and its space, so
+                    // "VR >0 And <10" is compared as ">0 And <10".
                     string valName = value.ToString().Split(new string[] { " " }, StringSplitOptions.None)[0].Trim();
-                    string valValue = value.ToString().Split(new string[] { " " }, StringSplitOptions.None)[1].Trim();
+                    string valValue = value.ToString().Split(new string[] { " " }, 2, StringSplitOptions.None)[1].Trim();
                     // A VR mismatch stops at once. VR and VT entries are checked in rule order,
                     // and names other than VR or VT are ignored.
                     if (valName == "VR")
