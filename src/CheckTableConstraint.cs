@@ -2784,6 +2784,7 @@ namespace MileBex
                         //检查具体窗体的属性
                         foreach (string value in com.RowLst)
                         {
+                            result = false;
                             string[] temp = value.Split(new string[] { "=" }, StringSplitOptions.None);
                             string tempNo = temp[0].ToUpper();
                             switch (tempNo)
@@ -2916,8 +2917,6 @@ namespace MileBex
                                 default:
                                     break;
                             }
-                            // result is never reset to false per entry. Once an entry matches, a
-                            // later entry with a different value does not lower it.
                             if (!result)
                             {
                                 break;

@@ -93,7 +93,7 @@ namespace MileBex
                         {
                             case "URL":
                                 {
-                                    object objectlink = AccOper.GetPorperty(obAccCons, "Hyperlink");
+                                    object objectlink = AccOper.GetPorperty(obAccCons, "HyperlinkAddress");
 
                                     if (strSetRow[1].IndexOf(objectlink.ToString()) > -1)  // 设置正确
                                     {
@@ -564,7 +564,7 @@ namespace MileBex
                                 }
                             case "contiptext":
                                 {
-                                    object objectstyle = AccOper.GetPorperty(obAccCons, "ConTipText" );
+                                    object objectstyle = AccOper.GetPorperty(obAccCons, "ControlTipText" );
 
 
                                     if (objectstyle.ToString().Trim() == strSetRow[1].Trim())// 设置正确
@@ -1091,7 +1091,7 @@ namespace MileBex
                                     {
                                         object objobj = AccOper.GetPorperty(obAccCons, "CanGrow");
 
-                                        if (Int32.Parse(objobj.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
+                                        if (Convert.ToInt32(objobj) == Int32.Parse(strLstCodes[1].Trim()))
                                         {
                                             continue;
                                         }
@@ -1120,7 +1120,7 @@ namespace MileBex
                                     {
                                         object objobj = AccOper.GetPorperty(obAccCons, "CanShrink");
 
-                                        if (Int32.Parse(objobj.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
+                                        if (Convert.ToInt32(objobj) == Int32.Parse(strLstCodes[1].Trim()))
                                         {
                                             continue;
                                         }
@@ -2415,8 +2415,8 @@ namespace MileBex
                                                                 string GroupFooterstr = int.Parse(wyc.MoreLst[3].ToString()) == 1 ? "true" : "false";
 
                                                                 if (fieldvalue.ToString() != wyc.MoreLst[1].ToString() 
-                                                                    && GroupHeadervalue.ToString().ToLower() != GroupHeaderstr
-                                                                    && GroupFootervalue.ToString().ToLower() != GroupFooterstr)
+                                                                    || GroupHeadervalue.ToString().ToLower() != GroupHeaderstr
+                                                                    || GroupFootervalue.ToString().ToLower() != GroupFooterstr)
                                                                 {
                                                                     Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErr + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
 
@@ -2792,7 +2792,7 @@ namespace MileBex
 
         /// <summary>
         /// Checks VBA code. MoreLst[0] is the form name, and its module must exist as component
-        /// "Form_&lt;name&gt;". MoreLst[1] is text that every component's code module must contain.
+        /// "Form_&lt;name&gt;". MoreLst[1] is text that the form's code module must contain.
         /// Each RowLst line lists alternatives separated by ';'.
         /// </summary>
         public int CheckConEventCode(WyAccessCom wyc)
@@ -2804,6 +2804,7 @@ namespace MileBex
             object conCodeMod = null;
 
             bool blamacc = false;
+            int formIndex = 0;
 
             string strFrmName = string.Empty;
 
@@ -2852,6 +2853,7 @@ namespace MileBex
                     if (fromName == ("Form_" + wyc.MoreLst[0].ToString().Trim()).ToUpper ())
                     {
                         blamacc = true;
+                        formIndex = i;
                     }
                 }
                 if (!blamacc)
@@ -2860,21 +2862,18 @@ namespace MileBex
                     return 0;
                 }
 
-                for (int i = 1; i <= int.Parse(count.ToString()); i++)
+                conCom = AccOper.CallMethod(conComs, "Item", new object[] { formIndex });
+
+                conCodeMod = AccOper.GetPorperty ( conCom,"CodeModule");
+
+                // The Find arguments search from line 1, column 1 to the end (-1, -1), without
+                // whole-word or case matching.
+                bool bresEvent = bool.Parse(AccOper.CallMethod(conCodeMod, "Find", new object[] { wyc.MoreLst[1].ToString(), 1, 1, -1, -1, false, false }).ToString());
+
+                if (bresEvent == false)
                 {
-                    conCom = AccOper.CallMethod(conComs, "Item", new object[] { i });
-
-                    conCodeMod = AccOper.GetPorperty ( conCom,"CodeModule");
-
-                    // The Find arguments search from line 1, column 1 to the end (-1, -1), without
-                    // whole-word or case matching.
-                    bool bres = bool.Parse(AccOper.CallMethod(conCodeMod, "Find", new object[] { wyc.MoreLst[1].ToString(), 1, 1, -1, -1, false, false }).ToString());
-
-                    if (bres == false)
-                    {
-                        Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令，该约定要求编写" + wyc.MoreLst[1].ToString() + "事件，实际该事件不存在\r\n");
-                        return 0;
-                    }
+                    Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令，该约定要求编写" + wyc.MoreLst[1].ToString() + "事件，实际该事件不存在\r\n");
+                    return 0;
                 }
 
                 for (int i = 0; i < wyc.RowLst.Count; i++)
@@ -2885,12 +2884,8 @@ namespace MileBex
 
                     for (int j = 0; j < eventcode.Length; j++)
                     {
-                        // Alternative j is searched only in component j + 1, not in the form's
-                        // module found above. The line passes as soon as one alternative is found.
-                        conCom = AccOper.CallMethod(conComs, "Item", new object[] { j + 1 });
-
-                        conCodeMod = AccOper.GetPorperty(conCom, "CodeModule");
-
+                        // Every alternative is searched in the form's module found above. The
+                        // line passes as soon as one alternative is found.
                         bool bres = bool.Parse(AccOper.CallMethod(conCodeMod, "Find", new object[] { eventcode[j].ToString(), 1, 1, -1, -1, false, false }).ToString());
 
                         if (bres == true)
@@ -3237,7 +3232,7 @@ namespace MileBex
                                 {
                                     object strObj = AccOper.GetPorperty(obAccCons, "IsHyperlink");
 
-                                    if (Int32.Parse(strObj.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
+                                    if (Convert.ToInt32(strObj) == Int32.Parse(strSetRow[1].Trim()))
                                     {
                                         continue;
                                     }
