@@ -78,67 +78,36 @@ Namespace Access
         End Function
     End Class
 
-    ''' <summary>A DAO collection: Count and Item(i or name); a missing index or name raises.</summary>
-    Public Class DaoCollection(Of T)
-        Private ReadOnly items As List(Of T)
-        Private ReadOnly key As Func(Of T, String)
-
-        Friend Sub New(items As IEnumerable(Of T), key As Func(Of T, String))
-            Me.items = New List(Of T)(items)
-            Me.key = key
-        End Sub
-
-        Public ReadOnly Property Count As Integer
-            Get
-                Return items.Count
-            End Get
-        End Property
-
-        Default Public ReadOnly Property Item(index As Object) As T
-            Get
-                If TypeOf index Is String Then
-                    For Each it In items
-                        If Store.Same(key(it), CStr(index)) Then Return it
-                    Next
-                    Throw New ArgumentException("在此集合中找不到项目 '" & CStr(index) & "'。")
-                End If
-                Dim i = Convert.ToInt32(index)
-                If i < 0 OrElse i >= items.Count Then Throw New ArgumentOutOfRangeException(NameOf(index), "在此集合中找不到项目 " & i & "。")
-                Return items(i)
-            End Get
-        End Property
-    End Class
-
     Public NotInheritable Class TableDefs
-        Inherits DaoCollection(Of TableDef)
+        Inherits NamedCollection(Of TableDef)
         Friend Sub New(items As IEnumerable(Of TableDef))
             MyBase.New(items, Function(t) t.Name)
         End Sub
     End Class
 
     Public NotInheritable Class QueryDefs
-        Inherits DaoCollection(Of QueryDef)
+        Inherits NamedCollection(Of QueryDef)
         Friend Sub New(items As IEnumerable(Of QueryDef))
             MyBase.New(items, Function(q) q.Name)
         End Sub
     End Class
 
     Public NotInheritable Class Relations
-        Inherits DaoCollection(Of Relation)
+        Inherits NamedCollection(Of Relation)
         Friend Sub New(items As IEnumerable(Of Relation))
             MyBase.New(items, Function(r) r.Name)
         End Sub
     End Class
 
     Public NotInheritable Class Fields
-        Inherits DaoCollection(Of Field)
+        Inherits NamedCollection(Of Field)
         Friend Sub New(items As IEnumerable(Of Field))
             MyBase.New(items, Function(f) f.Name)
         End Sub
     End Class
 
     Public NotInheritable Class RelationFields
-        Inherits DaoCollection(Of RelationField)
+        Inherits NamedCollection(Of RelationField)
         Friend Sub New(items As IEnumerable(Of RelationField))
             MyBase.New(items, Function(f) f.Name)
         End Sub
@@ -146,7 +115,7 @@ Namespace Access
 
     ''' <summary>A DAO Properties collection. Item(name) of a name it lacks raises.</summary>
     Public NotInheritable Class Properties
-        Inherits DaoCollection(Of DaoProperty)
+        Inherits NamedCollection(Of DaoProperty)
         Friend Sub New(items As IEnumerable(Of DaoProperty))
             MyBase.New(items, Function(p) p.Name)
         End Sub

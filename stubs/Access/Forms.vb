@@ -393,31 +393,11 @@ Namespace Access
     End Class
 
     ''' <summary>The Controls of a form, report or section: Count and Item(i or name), 0-based.</summary>
-    Public Class Controls
-        Private ReadOnly items As List(Of Control)
-
+    Public NotInheritable Class Controls
+        Inherits NamedCollection(Of Control)
         Friend Sub New(items As List(Of Control))
-            Me.items = items
+            MyBase.New(items, Function(c) c.Name)
         End Sub
-
-        Public ReadOnly Property Count As Integer
-            Get
-                Return items.Count
-            End Get
-        End Property
-
-        Default Public ReadOnly Property Item(index As Object) As Control
-            Get
-                If TypeOf index Is String Then
-                    Dim found = items.Find(Function(c) Store.Same(c.Name, CStr(index)))
-                    If found Is Nothing Then Throw New ArgumentException("找不到表达式中引用的字段 '" & CStr(index) & "'。")
-                    Return found
-                End If
-                Dim i = CInt(index)
-                If i < 0 OrElse i >= items.Count Then Throw New ArgumentOutOfRangeException(NameOf(index), "索引 " & i & " 超出了控件集合的范围。")
-                Return items(i)
-            End Get
-        End Property
     End Class
 
     ''' <summary>A control: the rows with ItemType 'Control' and its name; a named property with no row reads as "".</summary>

@@ -105,29 +105,43 @@ Namespace Access
         End Sub
     End Class
 
-    ''' <summary>AllTables, AllQueries, AllForms, ...: Count and Item(i), 0-based.</summary>
-    Public Class AllObjects
-        Private ReadOnly items As New List(Of AccessObject)
-        Friend Sub New(names As IEnumerable(Of String))
-            For Each n In names
-                items.Add(New AccessObject(n))
-            Next
+    ''' <summary>A collection (DAO's, AllForms, Controls, ...): Count and Item(i or name), 0-based; a missing index or name raises.</summary>
+    Public Class NamedCollection(Of T)
+        Private ReadOnly items As List(Of T)
+        Private ReadOnly key As Func(Of T, String)
+
+        Friend Sub New(items As IEnumerable(Of T), key As Func(Of T, String))
+            Me.items = New List(Of T)(items)
+            Me.key = key
         End Sub
+
         Public ReadOnly Property Count As Integer
             Get
                 Return items.Count
             End Get
         End Property
-        Default Public ReadOnly Property Item(index As Object) As AccessObject
+
+        Default Public ReadOnly Property Item(index As Object) As T
             Get
                 If TypeOf index Is String Then
-                    Dim found = items.Find(Function(o) Store.Same(o.Name, CStr(index)))
-                    If found Is Nothing Then Throw New ArgumentException("找不到对象 '" & CStr(index) & "'。")
-                    Return found
+                    For Each it In items
+                        If Store.Same(key(it), CStr(index)) Then Return it
+                    Next
+                    Throw New ArgumentException("在此集合中找不到项目 '" & CStr(index) & "'。")
                 End If
-                Return items(CInt(index))
+                Dim i = Convert.ToInt32(index)
+                If i < 0 OrElse i >= items.Count Then Throw New ArgumentOutOfRangeException(NameOf(index), "在此集合中找不到项目 " & i & "。")
+                Return items(i)
             End Get
         End Property
+    End Class
+
+    ''' <summary>AllTables, AllQueries, AllForms, AllReports, AllMacros.</summary>
+    Public NotInheritable Class AllObjects
+        Inherits NamedCollection(Of AccessObject)
+        Friend Sub New(names As IEnumerable(Of String))
+            MyBase.New(Enumerable.Select(names, Function(n) New AccessObject(n)), Function(o) o.Name)
+        End Sub
     End Class
 
     ''' <summary>A Property object (DAO or Access): Name and Value.</summary>
