@@ -1903,6 +1903,7 @@ namespace MileBex
             }
             AccessOperate accOper = null;
             bool zFind = false;
+            bool tempMade = false;
             string path = Path.Combine(com.TestPath, com.DbName);
             object currDb = null;
             object queryDefs = null;
@@ -1955,6 +1956,7 @@ namespace MileBex
                     viewDef = viewDef.Replace(com.MoreLst[1].ToString().ToLower(), "temp_" + com.MoreLst[1].ToString().ToLower());
                 }
                 help.excuteSql(viewDef, path);
+                tempMade = zFind;
                 DataTable dbTable;
                 string[] correctRow = com.RowLst[0].ToString().Split(new char[] { '|' });
                 if (zFind)
@@ -2038,9 +2040,9 @@ namespace MileBex
                 queryDef = null;
                 queryCount = null;
                 // The temp_ copy exists only when the target table was already in the file before
-                // grading. Dropping it here returns the file to that state whether the check
-                // passed, failed or threw.
-                if (zFind)  //我们产生的表必须删除！
+                // grading and the make-table statement ran. Dropping it then returns the file to
+                // that state whether the check passed, failed or threw.
+                if (tempMade)  //我们产生的表必须删除！
                 {
                     string sqlDelTable = "drop table temp_" + com.MoreLst[1].ToString().ToLower();
                     help.excuteSql(sqlDelTable, path);

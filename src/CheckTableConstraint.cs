@@ -3013,15 +3013,15 @@ namespace MileBex
                             if (strFlag == "1")//升序
                             {
                                 // Ascending only needs ORDER BY to exist and the field name to
-                                // appear anywhere in the SQL. An entry that does not match does
-                                // not set contains to false.
+                                // appear anywhere in the SQL; an entry that does not match fails
+                                // the check.
                                 if (strSQL.LastIndexOf("ORDER BY") != -1)
                                 {
                                     if (strSQL.Contains(strField) || strSQL.Contains(strField + " ASC"))
                                     {
                                         contains = true;
+                                        continue;
                                     }
-                                    continue;
                                 }
                                 contains = false;
                                 break;
@@ -3038,9 +3038,9 @@ namespace MileBex
                                     contains = false;
                                     break;
                                 }
-                                // With no ORDER BY, a descending entry sets false but does not
-                                // stop the loop, so a later entry can set it true again.
+                                // With no ORDER BY, a descending entry fails the check.
                                 contains = false;
+                                break;
                             }
                             else//无序
                             {
@@ -3082,6 +3082,7 @@ namespace MileBex
             catch (Exception ex)
             {
                 Loger.LogNote("[QueryOrder]错误：" + ex.Message);
+                contains = false;
             }
             finally
             {

@@ -14,6 +14,7 @@ namespace MileBex.Tests
             "入学日期 DATETIME DEFAULT '2020-09-01', 党员 BIT, 奖学金 CURRENCY);\n" +
             "CREATE TABLE 成绩 (学号 TEXT(10) REFERENCES 学生(学号) ON UPDATE CASCADE ON DELETE CASCADE, 课程 TEXT(20), 分数 DOUBLE);\n" +
             "CREATE TABLE 外部学生 (学号 TEXT(10), 姓名 TEXT(20));\n" +
+            "CREATE TABLE 档案 (学号 TEXT(10) PRIMARY KEY REFERENCES 学生(学号), 住址 TEXT(50));\n" +
             "INSERT INTO 学生 VALUES ('001', '张三', '男', 18, '2020-09-01', 1, 500), ('002', '李四', '女', 19, '2020-09-02', 0, NULL);\n" +
             "INSERT INTO 成绩 VALUES ('001', '数学', 95), ('002', '数学', 80), ('002', '语文', 92);\n" +
             "CREATE VIEW 优秀 AS SELECT 学号, 分数 FROM 成绩 WHERE 分数>=90 ORDER BY 分数 DESC, 学号;\n";
@@ -38,11 +39,11 @@ namespace MileBex.Tests
             "Table|成绩|||ValidationText|分数必须在0到100之间",
             "Table|外部学生|||Connect|;DATABASE=/tmp/elsewhere/外部.mdb",
             "Query|优秀|Field|分数|Format|Fixed",
+            "Relation|学生档案|||Attributes|16777216",
             "Query|更新年龄|||SQL|UPDATE 学生 SET 年龄=年龄+1",
             "Query|按姓名查|||SQL|PARAMETERS [请输入姓名] Text ( 255 ); SELECT 学号, 姓名, 年龄 FROM 学生 WHERE 姓名=[请输入姓名];",
-            "Query|按姓名查|Field|学号|Type|10",
-            "Query|按姓名查|Field|姓名|Type|10",
-            "Query|按姓名查|Field|年龄|Type|2",
+            "Query|按姓名查|Field|姓名|Caption|学生姓名",
+            "Query|按姓名查|Field|备注|Caption|备注",
             "Query|生成优秀|||SQL|SELECT 学号, 课程, 分数 INTO 优秀名单 FROM 成绩 WHERE 分数>=90",
             "Option||||Show Status Bar|True",
             "Option||||Default Font Size|11");
@@ -193,6 +194,18 @@ namespace MileBex.Tests
         }
 
         [Fact]
+        public void CheckRelationAccReadsUniqueAndJoinType()
+        {
+            string good = Good();
+            // 档案's key is its whole primary key: one-to-one, so unique and not plain enforced.
+            Assert.Equal(10f, Exam.Score(good, "#B\ncheckrelationacc|exam.mdb$学生|2|关系错|1\n学号\n档案$学号\n#E\n"));
+            Assert.Equal(0f, Exam.Score(good, "#B\ncheckrelationacc|exam.mdb$学生|2|关系错|0\n学号\n档案$学号\n#E\n"));
+            // The Relation row adds the left join.
+            Assert.Equal(10f, Exam.Score(good, "#B\ncheckrelationacc|exam.mdb$学生|2|关系错|1||1\n学号\n档案$学号\n#E\n"));
+            Assert.Equal(0f, Exam.Score(good, "#B\ncheckrelationacc|exam.mdb$学生|2|关系错|1||0\n学号\n档案$学号\n#E\n"));
+        }
+
+        [Fact]
         public void CheckTbValTakesTheWholeRuleWithItsSpaces()
         {
             const string key = "#B\nchecktbval|exam.mdb|2|有效性规则错|成绩\nVR [分数]>=0 And [分数]<=100\nVT 分数必须在0到100之间\n#E\n";
@@ -241,6 +254,18 @@ namespace MileBex.Tests
         }
 
         [Fact]
+        public void QueryOrderFailsOnAnyEntryThatDoesNotHold()
+        {
+            string good = Good();
+            // An ascending field the SQL lacks, after a good entry.
+            Assert.Equal(0f, Exam.Score(good, "#B\nqueryorder|exam.mdb|2|排序错|优秀\n分数=2\n课程=1\n#E\n"));
+            // A descending entry on SQL without ORDER BY, then an unsorted one.
+            Assert.Equal(0f, Exam.Score(good, "#B\nqueryorder|exam.mdb|2|排序错|按姓名查\n学号=2\n年龄=0\n#E\n"));
+            // A row without '=' after a good entry.
+            Assert.Equal(0f, Exam.Score(good, "#B\nqueryorder|exam.mdb|2|排序错|优秀\n分数=2\n学号\n#E\n"));
+        }
+
+        [Fact]
         public void QueryNewTableWhenTheTableIsNewAndWhenItIsThere()
         {
             // The header in another order than the result's columns (学号, 课程, 分数).
@@ -259,6 +284,17 @@ namespace MileBex.Tests
             string log = Exam.Log();
             Assert.Contains("中表优秀名单中第2行第3列内容设置错误！", log);
             Assert.Contains("[CheckQueryNewTable]约定第一行项数不符合要求", log);
+        }
+
+        [Fact]
+        public void QueryNewTableWhoseQueryNeverRanLeavesTheOtherRulesGraded()
+        {
+            string dir = Good();
+            Scalar(dir, "CREATE TABLE 优秀名单 (学号 TEXT(10), 课程 TEXT(20), 分数 DOUBLE)");
+            AccessPing ping = Exam.Ping(dir, "#B\nquerynewtable|exam.mdb|2|生成表错|生成良好|优秀名单\n学号|课程|分数\n001|数学|95\n#E\n" +
+                "#B\ncheckoption|exam.mdb|2|选项错\nShow Status Bar=True\n#E\n", 4);
+            Assert.Equal(2f, ping.ping());
+            Assert.Equal("生成表错\r\n", ping.ShowErr);
         }
 
         [Fact]
@@ -312,6 +348,10 @@ namespace MileBex.Tests
             Assert.Equal(10f, Exam.Score(Good(), "#B\ncheckquerydefacc|exam.mdb$按姓名查|2|字段错\n年龄\n学号\n#E\n"));
             Assert.Equal(0f, Exam.Score(Wrong(), key));
             Assert.Equal(0f, Exam.Score(Good(), "#B\ncheckquerydefacc|exam.mdb$按姓名查|2|字段错|1\n学号\n姓名\n#E\n"));
+            // Its fields come from its SQL: a Field row naming a column the SQL lacks adds none.
+            Assert.Equal(0f, Exam.Score(Good(), "#B\ncheckquerydefacc|exam.mdb$按姓名查|2|字段错\n备注\n#E\n"));
+            // Type and size come from the base column, the rest from the Field rows.
+            Assert.Equal(10f, Exam.Score(Good(), "#B\nfieldsetattr|exam.mdb$按姓名查$姓名|2|字段属性错\nCaption=学生姓名\nSize=20\n#E\n"));
             Assert.Contains("[CheckQueryDefAcc]数据库exam.mdb的表按姓名查的列名与约束中的列名不匹配！", Exam.Log());
         }
     }

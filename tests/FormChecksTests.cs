@@ -32,6 +32,9 @@ namespace MileBex.Tests
             "Form|学生信息|Control|标题标签|Caption|学生信息",
             "Form|学生信息|Control|确定按钮|ControlType|104",
             "Form|学生信息|Control|确定按钮|Caption|确定",
+            "Form|学生信息|Control|确定按钮|Visible|True",
+            "Form|学生信息|Control|确定按钮|Enabled|False",
+            "Form|学生信息|Control|确定按钮|Picture|退出.bmp",
             "Form|学生信息|Control|确定按钮|Left|567",
             "Form|学生信息|Control|确定按钮|Top|1134",
             "Form|登录|||Caption|系统登录",
@@ -148,7 +151,7 @@ namespace MileBex.Tests
         [Fact]
         public void Button()
         {
-            const string key = "#B\nbutton|exam.mdb|2|命令按钮错|1|学生信息|确定按钮\nCaption=确定\n#E\n";
+            const string key = "#B\nbutton|exam.mdb|2|命令按钮错|1|学生信息|确定按钮\nCaption=确定\nVisible=True\nEnabled=False\nPicture=退出.bmp\n#E\n";
             Assert.Equal(10f, Exam.Score(Good(), key));
             Assert.Equal(0f, Exam.Score(Wrong(), key));
             Assert.Contains("[CheckButton]命令按钮错！", Exam.Log());

@@ -48,7 +48,7 @@ Namespace Access
                 Dim list As New List(Of Relation)
                 For Each t In Catalog.Tables(db)
                     For Each fk In Catalog.ForeignKeys(db, t)
-                        list.Add(New Relation(fk))
+                        list.Add(New Relation(db, fk))
                     Next
                 Next
                 Return New Relations(list)
@@ -277,7 +277,7 @@ Namespace Access
         End Sub
 
         ''' <summary>
-        ''' A column of a table or view: type and size from its declared Jet type name, Required from NOT
+        ''' A column of a table, view or query: type and size from its declared Jet type name, Required from NOT
         ''' NULL, DefaultValue from DEFAULT; the rows cannot change those, they give the rest.
         ''' </summary>
         Friend Shared Function FromColumn(column As ColumnInfo, rows As List(Of MetaRow)) As Field
@@ -285,11 +285,6 @@ Namespace Access
             Dim fieldType = JetType(column.Declared, size)
             Return New Field(Global.Access.Properties.Merge(BuiltIns(column.Name, fieldType, size, column.NotNull, DefaultValueOf(column.DefaultText, fieldType)),
                                               rows, {"Name", "Type", "Size", "Required", "DefaultValue"}))
-        End Function
-
-        ''' <summary>A field of a saved query known only from its Field rows: Text (10), 255 unless the rows say otherwise.</summary>
-        Friend Shared Function FromRows(name As String, rows As List(Of MetaRow)) As Field
-            Return New Field(Global.Access.Properties.Merge(BuiltIns(name, 10S, 255, False, ""), rows, {"Name"}))
         End Function
 
         Private Shared Function BuiltIns(name As String, fieldType As Short, size As Integer, required As Boolean, defaultValue As String) As List(Of DaoProperty)
@@ -401,7 +396,8 @@ Namespace Access
 
     ''' <summary>
     ''' A saved query: a view, or the objects of the Query rows. SQL is its Query row's SQL, else the
-    ''' view's SELECT text; Type follows from the SQL; Fields are the view's columns, else the Field rows.
+    ''' view's SELECT text; Type follows from the SQL; Fields are the view's columns, else the columns
+    ''' SQLite gives for the SQL (Catalog.QueryColumns); the Field rows add properties to them.
     ''' </summary>
     Public Class QueryDef
         Private ReadOnly db As Store
@@ -429,14 +425,16 @@ Namespace Access
             End Get
         End Property
 
-        Friend Shared Function QueryType(sql As String) As Short
+        ''' <summary>The SQL without its PARAMETERS declaration, which ends at the first semicolon.</summary>
+        Friend Shared Function WithoutParameters(sql As String) As String
             Dim s = If(sql, "").Trim()
-            ' A PARAMETERS declaration ends at the first semicolon.
-            If Regex.IsMatch(s, "^PARAMETERS\b", RegexOptions.IgnoreCase) Then
-                Dim semi = s.IndexOf(";"c)
-                s = If(semi < 0, "", s.Substring(semi + 1))
-            End If
-            s = s.TrimStart(" "c, ControlChars.Tab, ControlChars.Cr, ControlChars.Lf, "("c)
+            If Not Regex.IsMatch(s, "^PARAMETERS\b", RegexOptions.IgnoreCase) Then Return s
+            Dim semi = s.IndexOf(";"c)
+            Return If(semi < 0, "", s.Substring(semi + 1))
+        End Function
+
+        Friend Shared Function QueryType(sql As String) As Short
+            Dim s = WithoutParameters(sql).TrimStart(" "c, ControlChars.Tab, ControlChars.Cr, ControlChars.Lf, "("c)
             Select Case Regex.Match(s, "^\w+").Value.ToUpperInvariant()
                 Case "TRANSFORM" : Return 16
                 Case "DELETE" : Return 32
@@ -454,13 +452,9 @@ Namespace Access
         Public ReadOnly Property Fields As Fields
             Get
                 If loaded Is Nothing Then
-                    If Catalog.Spelled(Catalog.Views(db), Name) IsNot Nothing Then
-                        loaded = New Fields(Catalog.Columns(db, Name).ConvertAll(
-                            Function(c) Field.FromColumn(c, db.Rows("Query", Name, "Field", c.Name))))
-                    Else
-                        loaded = New Fields(db.ItemNames("Query", Name, "Field").ConvertAll(
-                            Function(n) Field.FromRows(n, db.Rows("Query", Name, "Field", n))))
-                    End If
+                    Dim columns = If(Catalog.Spelled(Catalog.Views(db), Name) IsNot Nothing, Catalog.Columns(db, Name), Catalog.QueryColumns(db, SQL))
+                    loaded = New Fields(columns.ConvertAll(
+                        Function(c) Field.FromColumn(c, db.Rows("Query", Name, "Field", c.Name))))
                 End If
                 Return loaded
             End Get
@@ -509,12 +503,17 @@ Namespace Access
     ''' <summary>
     ''' A relationship, one per foreign key: Name is the primary table's name then the foreign table's,
     ''' Table the referenced (primary) table, ForeignTable the one holding the key, Attributes
-    ''' dbRelationUpdateCascade (256) + dbRelationDeleteCascade (4096).
+    ''' dbRelationUpdateCascade (256) + dbRelationDeleteCascade (4096) + dbRelationUnique (1) when the
+    ''' key's columns are the foreign table's whole primary key or a unique index, plus the value of the
+    ''' relation's Relation row Attributes (dbRelationDontEnforce 2, dbRelationLeft 16777216,
+    ''' dbRelationRight 33554432), which a foreign key cannot declare.
     ''' </summary>
     Public Class Relation
+        Private ReadOnly db As Store
         Private ReadOnly fk As ForeignKeyInfo
 
-        Friend Sub New(fk As ForeignKeyInfo)
+        Friend Sub New(db As Store, fk As ForeignKeyInfo)
+            Me.db = db
             Me.fk = fk
         End Sub
 
@@ -538,7 +537,9 @@ Namespace Access
 
         Public ReadOnly Property Attributes As Integer
             Get
-                Return If(fk.UpdateCascade, 256, 0) + If(fk.DeleteCascade, 4096, 0)
+                Dim row = Store.Find(db.Rows("Relation", Name, "", ""), "Attributes")
+                Return If(fk.UpdateCascade, 256, 0) + If(fk.DeleteCascade, 4096, 0) _
+                    + If(Catalog.IsUniqueKey(db, fk.ForeignTable, fk.ForeignColumns), 1, 0) + If(row Is Nothing, 0, CInt(row.Value))
             End Get
         End Property
 

@@ -4,6 +4,7 @@
 ' DAO objects of Dao.vb. AccessOperate reaches these late-bound, by member name, so every name below is
 ' spelled as Access spells it.
 Imports System.Collections.Generic
+Imports System.Data
 Imports System.Text.RegularExpressions
 Imports Microsoft.Data.Sqlite
 
@@ -169,6 +170,52 @@ Namespace Access
             Dim list As New List(Of ForeignKeyInfo)(byId.Values)
             list.Reverse()
             Return list
+        End Function
+
+        ''' <summary>Whether the columns are the table's whole primary key or the columns of one of its unique indexes.</summary>
+        Public Shared Function IsUniqueKey(db As Store, table As String, keyColumns As List(Of String)) As Boolean
+            Dim keys As New Dictionary(Of String, List(Of String)) From {
+                {"", Columns(db, table).FindAll(Function(c) c.PrimaryKey > 0).ConvertAll(Function(c) c.Name)}}
+            For Each r In Query(db, "SELECT il.name, ii.name FROM pragma_index_list($a0) il JOIN pragma_index_info(il.name) ii WHERE il.""unique"" = 1", table)
+                If Not keys.ContainsKey(CStr(r(0))) Then keys.Add(CStr(r(0)), New List(Of String))
+                keys(CStr(r(0))).Add(Convert.ToString(r(1)))
+            Next
+            For Each key In keys.Values
+                If key.Count = keyColumns.Count AndAlso key.TrueForAll(Function(k) keyColumns.Exists(Function(c) Store.Same(c, k))) Then Return True
+            Next
+            Return False
+        End Function
+
+        ''' <summary>
+        ''' The columns SQLite gives for a saved query's SQL, prepared without running it: the PARAMETERS
+        ''' declaration left out, each bracketed name SQLite reports as no such column (a parameter) read
+        ''' as NULL, each column's declared type that of its base column. SQL SQLite cannot prepare has none.
+        ''' </summary>
+        Public Shared Function QueryColumns(db As Store, sql As String) As List(Of ColumnInfo)
+            Dim list As New List(Of ColumnInfo)
+            Dim text = QueryDef.WithoutParameters(sql)
+            ' SchemaOnly still runs a statement that writes, so it runs in a transaction that is rolled back.
+            Using conn = db.Open(), tx = conn.BeginTransaction(), cmd = conn.CreateCommand()
+                cmd.Transaction = tx
+                Do
+                    cmd.CommandText = text
+                    Try
+                        Using rd = cmd.ExecuteReader(CommandBehavior.SchemaOnly)
+                            If rd.FieldCount = 0 Then Return list
+                            For Each r As DataRow In rd.GetSchemaTable().Rows
+                                Dim baseName = Convert.ToString(r("BaseColumnName"))
+                                Dim base = Columns(db, Convert.ToString(r("BaseTableName"))).Find(Function(c) Store.Same(c.Name, baseName))
+                                list.Add(New ColumnInfo With {.Name = CStr(r("ColumnName")), .Declared = If(base Is Nothing, "", base.Declared)})
+                            Next
+                        End Using
+                        Return list
+                    Catch ex As SqliteException
+                        Dim missing = Regex.Match(ex.Message, "no such column: (.+)'").Groups(1).Value
+                        If missing = "" OrElse Not text.Contains("[" & missing & "]") Then Return list
+                        text = text.Replace("[" & missing & "]", "NULL")
+                    End Try
+                Loop
+            End Using
         End Function
 
         Public Shared Function RowCount(db As Store, table As String) As Integer

@@ -517,6 +517,24 @@ Namespace Access
             End Get
         End Property
 
+        Public ReadOnly Property Visible As Object
+            Get
+                Return Prop()
+            End Get
+        End Property
+
+        Public ReadOnly Property Enabled As Object
+            Get
+                Return Prop()
+            End Get
+        End Property
+
+        Public ReadOnly Property Picture As Object
+            Get
+                Return Prop()
+            End Get
+        End Property
+
         Public ReadOnly Property ForeColor As Object
             Get
                 Return Prop()

@@ -1,6 +1,6 @@
 // Stand-in for the Jet/ACE OLE DB provider (System.Data.OleDb), which cannot be had on Linux:
 // it reads the stand-in database file (SQLite with Jet type names plus the MSysAccessObjects
-// table, see /work/shared/STANDINS.md) through Microsoft.Data.Sqlite.
+// table, see the README section "The stand-in database") through Microsoft.Data.Sqlite.
 using System;
 using System.Collections.Generic;
 using System.Data;
