@@ -224,6 +224,7 @@ namespace MileBex
         public List<string> GetTableNames(string dataBasePath)
         {
             List<string> tableNames = new List<string>();
+            openConnection(dataBasePath);
             try
             {
                 DataTable dt = conn.GetSchema("tables");
@@ -299,9 +300,9 @@ namespace MileBex
                     resultInfos.Add(info);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Loger.LogNote("[CheckIndexAcc]错误" + ex.Message + "！");
             }
             return resultInfos;
         }
@@ -315,9 +316,9 @@ namespace MileBex
             List<FieldInfo> resultInfos = new List<FieldInfo>();
             DataTable schemaTable = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, new object[] { null, null, tableName, null });
 
-            // Only the DefaultView is sorted; the loop walks Rows in their original schema order.
+            // The loop walks the DefaultView, sorted into the table's column order.
             schemaTable.DefaultView.Sort = "ORDINAL_POSITION";
-            foreach (DataRow dr in schemaTable.Rows)
+            foreach (DataRowView dr in schemaTable.DefaultView)
             {
                 FieldInfo info = new FieldInfo();
                 string columnName = dr["COLUMN_NAME"].ToString();
@@ -442,10 +443,10 @@ namespace MileBex
                             string dataSize = VB_operate.GetPorperty(objSize, "Value").ToString();
                             info.ColumnName = columnName;
 
-                            // Maps the Access field type number onto the same OLE DB numbers
-                            // GetColumnInfo reports, so both sources can be compared; for example
-                            // Access type 4 becomes "3". Unlisted types leave DataType null, and
-                            // type 9 becomes an empty string.
+                            // Maps the Access field type number onto the ADO type numbers the
+                            // answer key and FblnField use (text 202, memo 203, OLE 205); for
+                            // example Access type 4 becomes "3". Unlisted types leave DataType
+                            // null, and type 9 becomes an empty string.
                             switch (dataType)
                             {
                                 case "1":
@@ -555,8 +556,9 @@ namespace MileBex
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                Loger.LogNote("[CheckRelationAcc]错误" + ex.Message + "！");
                 kResult = null;
             }
             return kResult;
@@ -606,7 +608,7 @@ namespace MileBex
             catch (Exception ex)
             {
 
-                Loger.LogNote("[CheckTbVal]错误" + ex.Source + "！");
+                Loger.LogNote("[CheckTbVal]错误" + ex.Message + "！");
             }
             finally
             {

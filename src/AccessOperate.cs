@@ -56,7 +56,17 @@ namespace MileBex
             {
                 SetPorperty("AutomationSecurity", 1);
             }
-            AccDBs = OpenCurrentDatabase(AccFilePath);
+            // Access is already running here, so a file that cannot be opened quits it before the
+            // error reaches the caller.
+            try
+            {
+                AccDBs = OpenCurrentDatabase(AccFilePath);
+            }
+            catch
+            {
+                Quit();
+                throw;
+            }
 
         }
 
@@ -81,9 +91,8 @@ namespace MileBex
         {
             get
             {
-                // Parsing follows the current culture, so the version text must fit its decimal
-                // separator.
-                return float.Parse(GetPorperty(AccApp, "Version").ToString());
+                // Access writes its version with a point ("14.0") whatever the culture.
+                return float.Parse(GetPorperty(AccApp, "Version").ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         #endregion

@@ -143,8 +143,9 @@ namespace MileBex
                 {
                     foreach (WyAccessCom wyCommon in wyCommonLst)
                     {
+                        formulaValue = 0;
                         // Checks with a name that is not in ConventType, or with a weight of zero,
-                        // are skipped. Their weight is still added to totalScores.
+                        // are skipped and score 0. Their weight is still added to totalScores.
                         if (StaticAnalysisClass.CheckAppoint(wyCommon.ConventionName, wyCommon.QValue))//对单条语句检测
                         {
                             wyCommon.TestPath = _TestPath;
@@ -188,6 +189,7 @@ namespace MileBex
                         string showInfo = string.Empty;
                         foreach (WyAccessCom wyCommon in wyCommonLst)
                         {
+                            formularText = 0;
                             if (StaticAnalysisClass.CheckAppoint(wyCommon.ConventionName, wyCommon.QValue))//对单条语句检测
                             {
                                 wyCommon.TestPath = _TestPath;
@@ -251,12 +253,14 @@ namespace MileBex
                         int qvalue = 0;
                         foreach (WyAccessCom wyCommon in wyCommonLst)
                         {
+                            // A rule that cannot run scores 0 and so fails the group.
+                            formularText = 0;
                             if (StaticAnalysisClass.CheckAppoint(wyCommon.ConventionName, wyCommon.QValue))//对单条语句检测
                             {
                                 wyCommon.TestPath = _TestPath;
                                 formularText = pingAll(wyCommon);//分开检测
-                                iValueLst.Add(formularText);//记录
                             }
+                            iValueLst.Add(formularText);//记录
 
                             // Unlike a MAX group, every failing check in an AND group is logged at
                             // once, even when other checks in the group passed.
@@ -877,6 +881,10 @@ namespace MileBex
                                                 wyCommon.ConventionName = temp[0];
 
                                                 String[] temp2 = temp[1].Split('$');
+                                                if (temp2.Length == 3)
+                                                {
+                                                    wyCommon.ColumnName = temp2[2];
+                                                }
                                                 wyCommon.DbName = temp2[0];
                                                 if (temp2.Length > 1)
                                                 {
@@ -964,6 +972,10 @@ namespace MileBex
                                                 wyCommon.ConventionName = temp[0];
 
                                                 String[] temp2 = temp[1].Split('$');
+                                                if (temp2.Length == 3)
+                                                {
+                                                    wyCommon.ColumnName = temp2[2];
+                                                }
                                                 wyCommon.DbName = temp2[0];
                                                 if (temp2.Length > 1)
                                                 {

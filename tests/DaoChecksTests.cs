@@ -235,6 +235,8 @@ namespace MileBex.Tests
             string good = Good(), wrong = Wrong();
             Assert.Equal(10f, Exam.Score(good, table));
             Assert.Equal(10f, Exam.Score(good, query));
+            // The column after the second "$" counts inside #MAX and #AND groups too.
+            Assert.Equal(10f, Exam.Score(good, "#MAX\n" + table + "#ENDMAX\n#AND\n" + table + "#ENDAND\n"));
             Assert.Equal(0f, Exam.Score(wrong, table));
             Assert.Equal(0f, Exam.Score(wrong, query));
             // A wrong value, then a property the field lacks, each after a good entry.

@@ -1,6 +1,7 @@
 // The checks that reach forms, reports, their controls and macros through Access automation (AllForms,
 // AllReports, AllMacros, DoCmd.OpenForm/OpenReport, Forms(0), Reports(0), Section(i), Controls), each
 // on a stand-in database the test makes.
+using System.Globalization;
 using Xunit;
 
 namespace MileBex.Tests
@@ -101,6 +102,17 @@ namespace MileBex.Tests
             Assert.Equal(0f, Exam.Score(Wrong(), key));
             Assert.Equal(0f, Exam.Score(Good(), "#B\nformname|exam.mdb|2|窗体名错误\n#E\n"));
             Assert.Contains("[CheckFormName]约定第一行项数不符合要求", Exam.Log());
+            // Access's version text ("14.0") reads the same where the decimal separator is a comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+            try
+            {
+                Assert.Equal(10f, Exam.Score(Good(), key));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
