@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.IO;
+using System.Text.RegularExpressions;
 namespace MileBex
 {
     /// <summary>
@@ -457,9 +458,9 @@ namespace MileBex
                     viewDef = viewTable.Rows[0]["Procedure_definition"].ToString();
                 }
                 // Access wildcards are converted to OLE DB ones so the stored SQL can run through
-                // help.dataTable. Both single- and double-quoted * patterns become '%', and every
-                // ? becomes _.
-                viewDef = viewDef.Replace("?", "_").Replace("'*", "'%").Replace("*'", "%'").Replace("\"*", "'%").Replace("*\"", "%'");
+                // help.dataTable. A * at either end of a quoted pattern becomes %, each quote kept
+                // as it is, and every ? becomes _.
+                viewDef = viewDef.Replace("?", "_").Replace("'*", "'%").Replace("*'", "%'").Replace("\"*", "\"%").Replace("*\"", "%\"");
                 Loger.LogNote("[CheckQueryResult]数据库" + viewDef);
                 DataTable dbTable = help.dataTable(viewDef, path);
                 // RowLst[0] holds the expected column names split by '|'. Each later entry holds
@@ -1952,8 +1953,8 @@ namespace MileBex
                     // When the target table already exists, the make-table query is rewritten to
                     // write into temp_<name>. The student's own table is then left untouched and
                     // the fresh result is graded. For example, "select * into result from t"
-                    // becomes "select * into temp_result from t".
-                    viewDef = viewDef.Replace(com.MoreLst[1].ToString().ToLower(), "temp_" + com.MoreLst[1].ToString().ToLower());
+                    // becomes "select * into temp_result from t"; only the INTO target is renamed.
+                    viewDef = Regex.Replace(viewDef, @"(\binto\s+\[?)" + Regex.Escape(com.MoreLst[1].ToString().ToLower()), "${1}temp_" + com.MoreLst[1].ToString().ToLower());
                 }
                 help.excuteSql(viewDef, path);
                 tempMade = zFind;
@@ -2071,7 +2072,6 @@ namespace MileBex
             try
             {
                 bool zc = true;
-                // This method has no finally block, so Access is not quit here.
                 accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 foreach (string str in com.RowLst)
                 {
@@ -2102,6 +2102,14 @@ namespace MileBex
             {
                 Loger.LogNote("[CheckOption]错误" + exp.Message + "！");
                 return 0;
+            }
+            finally
+            {
+                if (accOper != null)
+                {
+                    accOper.Quit();
+                }
+                accOper = null;
             }
         }
     }

@@ -354,7 +354,7 @@ namespace MileBex
                                     }
                                     else
                                     {
-                                        Loger.LogNote("[CheckTableDefAcc] 表”" + com.TableName + "”中的字段”" + infos[i].ColumnName + "”检测错误！");
+                                        Loger.LogNote("[CheckTableDefAcc] 表”" + com.TableName + "”中的字段”" + com.RowLst[i].ToString().Split(new string[] { "#" }, StringSplitOptions.None)[0] + "”检测错误！");
                                         flag = false;
                                         break;
                                     }
@@ -920,7 +920,7 @@ namespace MileBex
                                 try
                                 {
                                     long value = Int64.Parse(dt[0][columnName].ToString());
-                                    break;
+                                    flag = true; break;
                                 }
                                 catch
                                 {
@@ -2029,12 +2029,12 @@ namespace MileBex
                             // An entry without "$" makes [1] throw, and the check scores 0.
                             string fKTableName = com.RowLst[i].ToString().Split(new string[] { "$" }, StringSplitOptions.None)[0];
                             string fKColumnName = com.RowLst[i].ToString().Split(new string[] { "$" }, StringSplitOptions.None)[1];
+                            // Each entry starts unmatched, so a matching table with a different
+                            // column fails it.
+                            contains = false;
                             foreach (ForeignKeysInfo info1 in info)
                             {
 
-                                // contains is reset only when the table name differs. A matching
-                                // table with a different column keeps the value from the previous
-                                // entry.
                                 if (fKTableName == info1.FKTableName)
                                 {
                                     if (fKColumnName == info1.FKColumnName)

@@ -115,6 +115,9 @@ namespace MileBex.Tests
             Assert.Equal(0f, Exam.Score(Wrong(), "#B\nqueryresult|exam.mdb|2|结果错误|优秀\n分数|学号\n95|001\n92|002\n#E\n"));
             Assert.Equal(0f, Exam.Score(good, "#B\nqueryresult|exam.mdb|2|结果错误|优秀\n分数|学号\n95|001\n#E\n"));
             Assert.Contains("行数据内容不符合要求！2:1", Exam.Log());
+            // A double-quoted pattern with a * at one end only.
+            string like = Exam.Folder(Schema + "CREATE VIEW 张姓 AS SELECT 学号 FROM 学生 WHERE 姓名 LIKE \"张*\";");
+            Assert.Equal(10f, Exam.Score(like, "#B\nqueryresult|exam.mdb|2|结果错误|张姓\n学号\n001\n#E\n"));
         }
 
         [Fact]
