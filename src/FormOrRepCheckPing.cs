@@ -95,7 +95,7 @@ namespace MileBex
                                 {
                                     object objectlink = AccOper.GetPorperty(obAccCons, "HyperlinkAddress");
 
-                                    if (strSetRow[1].IndexOf(objectlink.ToString()) > -1)  // 设置正确
+                                    if (objectlink.ToString().IndexOf(strSetRow[1]) > -1)  // 设置正确
                                     {
                                         continue;
                                     }
@@ -110,7 +110,7 @@ namespace MileBex
                                     object objectsublink = AccOper.GetPorperty(obAccCons, "HyperlinkSubAddress");
 
 
-                                    if (strSetRow[1].IndexOf(objectsublink.ToString()) > -1)// 设置正确
+                                    if (objectsublink.ToString().IndexOf(strSetRow[1]) > -1)// 设置正确
                                     {
                                         continue;
                                     }
@@ -808,6 +808,7 @@ namespace MileBex
 
                     AccOper.Quit();
 
+                    return 0;
                 }
 
                 if (string.IsNullOrEmpty(strConName))
@@ -816,6 +817,7 @@ namespace MileBex
 
                     AccOper.Quit();
 
+                    return 0;
                 }
 
                 for (int i = 0; i < wyc.RowLst.Count; i++)
@@ -1181,7 +1183,7 @@ namespace MileBex
                                         else
                                         {
                                             strErrMsg = "文本框的Enter键行为设置有误";
-                                            if (Int32.Parse(strLstCodes[1].Trim()) == 1)
+                                            if (Boolean.Parse(strLstCodes[1].Trim()))
                                             {
                                                 strRit = "键入新行";
                                                 strFor = "默认值";
@@ -2362,18 +2364,18 @@ namespace MileBex
                                             // sort levels are read.
                                             AccOper.CallMethod(objdocmd, "OpenReport", new object[] { wyc.MoreLst[0].ToString().Trim().ToUpper(), 1 });
                                             
-                                            // "ASC" is removed wherever it appears in the
+                                            // A word "ASC" after a field name is removed from the
                                             // upper-cased value, so an ascending key is just the
-                                            // field name. Keys are separated by ','. Inside a key,
-                                            // '#' stands for a comma. For example, "NAME,AGE DESC"
-                                            // gives the keys "NAME" and "AGE DESC".
-                                            strSetRow[1] = strSetRow[1].ToUpper().Replace("ASC", "");
+                                            // field name. Keys are separated by ',' and trimmed.
+                                            // Inside a key, '#' stands for a comma. For example,
+                                            // "NAME, AGE DESC" gives the keys "NAME" and "AGE DESC".
+                                            strSetRow[1] = Regex.Replace(strSetRow[1].ToUpper(), @"\s+ASC\b", "");
                                             string[] orderby = strSetRow[1].Split(',');
 
 
                                             for (int m = 0; m < orderby.Length; m++)
                                             {
-                                                orderby[m] = orderby[m].Replace("#", ",");
+                                                orderby[m] = orderby[m].Replace("#", ",").Trim();
                                             }
                                             strErr = "报表排序依据设置错误";
                                             strRit = strSetRow[1];
@@ -2405,7 +2407,9 @@ namespace MileBex
                                                         // "NAME".
                                                         if (objgetvalue.ToString().ToUpper().IndexOf(orderby[n].Split(' ')[0].Trim().ToUpper()) > -1)
                                                         {
-                                                            if (wyc.MoreLst.Count > 1)
+                                                            // GroupOn, header and footer are checked when
+                                                            // all three are given.
+                                                            if (wyc.MoreLst.Count > 3)
                                                             {
                                                                 object fieldvalue = AccOper.GetPorperty(objAccCons, "GroupOn");
                                                                 object GroupHeadervalue  = AccOper.GetPorperty(objAccCons, "GroupHeader");
@@ -2490,7 +2494,7 @@ namespace MileBex
                                         }
                                     case "GROUPON":
                                         {
-                                            strSetRow[1] = strSetRow[1].ToUpper().Replace("ASC", "");
+                                            strSetRow[1] = Regex.Replace(strSetRow[1].ToUpper(), @"\s+ASC\b", "");
 
 
                                             int count = 0;
@@ -2978,8 +2982,7 @@ namespace MileBex
                 {
                     if (wyc.MoreLst.Count == 1)
                     {
-                        // These early returns leave through the finally block, which clears the
-                        // reference but does not call Quit.
+                        // These early returns leave through the finally block, which quits Access.
                         return wyc.QValue;
                     }
                     else if (wyc.MoreLst.Count == 2 && bool.Parse (wyc.MoreLst[1].ToString().Trim()))
@@ -3015,6 +3018,11 @@ namespace MileBex
             }
             finally
             {
+                if (AccOper != null)
+                {
+                    AccOper.Quit();
+                }
+
                 AccOper = null;
 
                 GC.Collect();
@@ -3894,7 +3902,7 @@ namespace MileBex
                                         strErr = "组合框的行来源属性设置有误";
 
                                         strRit = strSetRow[1];
-                                        strFor = AccOper.GetPorperty(obAccCons,"RowSource").ToString();
+                                        strFor = AccOper.GetPorperty(obAccCons,"ControlSource").ToString();
 
                                         Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErr + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
                                         return 0;

@@ -114,6 +114,10 @@ namespace MileBex.Tests
             // On a form the control must be a label (ControlType 100).
             Assert.Equal(0f, Exam.Score(Good(), "#B\nlabel|exam.mdb|2|标签错|1|学生信息|姓名\ncaption=学生基本信息\n#E\n"));
             Assert.Contains("约定[ label ]命令要评分的窗体或报表上找不到要评的控件\r\n题面要求操作：控件名称为姓名", Exam.Log());
+            // Only part of the address, and no sub-address at all.
+            string part = Exam.Folder(Schema + Exam.Meta("Form|学生信息|Control|标题标签|ControlType|100", "Form|学生信息|Control|标题标签|HyperlinkAddress|http://www.edu"));
+            Assert.Equal(0f, Exam.Score(part, "#B\nlabel|exam.mdb|2|标签错|1|学生信息|标题标签\nURL=http://www.edu.cn\n#E\n"));
+            Assert.Equal(0f, Exam.Score(Good(), "#B\nlabel|exam.mdb|2|标签错|1|学生信息|标题标签\nSUBURL=学生信息\n#E\n"));
         }
 
         [Fact]
