@@ -115,7 +115,7 @@ namespace MileBex
             // This is the sum of the weights that could have been earned, and it is the divisor in
             // the final scaling.
             int totalScores = 0; //满分标记 
-            int formularText = 0; //单个公式
+            int formulaScore = 0; //单个公式
             List<int> iValueLst;//用于检测eMax和ifOr公式
             int formulaValue = 0;//检测10个检测点得分的临时变量
 
@@ -152,7 +152,7 @@ namespace MileBex
                             // pingAll returns the points earned for this one check, and 0 when the
                             // check fails or the name has no handler.
                             formulaValue = pingAll(wyCommon);//分开检测
-                            formularText += formulaValue;//临时分数
+                            formulaScore += formulaValue;//临时分数
                         }
 
                         // A result below 1 counts as a loss of points, and the rule's ErrInfo text
@@ -165,14 +165,14 @@ namespace MileBex
                         // check ran.
                         totalScores += wyCommon.QValue;//记录该检测点总分值
                     }
-                    getAllTotalScores += formularText;//总分值                    
+                    getAllTotalScores += formulaScore;//总分值                    
                 }
                 #endregion
 
                 #region
                 // The running value is reset so that plain-check results do not carry into the MAX
                 // groups.
-                formularText = 0;
+                formulaScore = 0;
                 wyAndOrLst = StaticAnalysisClass.MaxSingleManage(_AnsCont);//显示保存实体类数组
                 if (wyAndOrLst != null && wyAndOrLst.Count > 0)
                 {
@@ -189,15 +189,15 @@ namespace MileBex
                         string showInfo = string.Empty;
                         foreach (WyAccessCom wyCommon in wyCommonLst)
                         {
-                            formularText = 0;
+                            formulaScore = 0;
                             if (StaticAnalysisClass.CheckAppoint(wyCommon.ConventionName, wyCommon.QValue))//对单条语句检测
                             {
                                 wyCommon.TestPath = _TestPath;
-                                formularText = pingAll(wyCommon);//分开检测
-                                iValueLst.Add(formularText);
+                                formulaScore = pingAll(wyCommon);//分开检测
+                                iValueLst.Add(formulaScore);
                             }
 
-                            if (formularText < 1)
+                            if (formulaScore < 1)
                             {
                                 showInfo += (wyCommon.ErrInfo + "\r\n");//记录错误信息
                             }
@@ -239,7 +239,7 @@ namespace MileBex
                 #region
                 // The running value is reset so that the last MAX result does not carry into the
                 // AND groups.
-                formularText = 0;
+                formulaScore = 0;
                 wyAndOrLst = StaticAnalysisClass.AndSingleManage(_AnsCont);//显示保存实体类数组
                 if (wyAndOrLst != null && wyAndOrLst.Count > 0)
                 {
@@ -254,17 +254,17 @@ namespace MileBex
                         foreach (WyAccessCom wyCommon in wyCommonLst)
                         {
                             // A rule that cannot run scores 0 and so fails the group.
-                            formularText = 0;
+                            formulaScore = 0;
                             if (StaticAnalysisClass.CheckAppoint(wyCommon.ConventionName, wyCommon.QValue))//对单条语句检测
                             {
                                 wyCommon.TestPath = _TestPath;
-                                formularText = pingAll(wyCommon);//分开检测
+                                formulaScore = pingAll(wyCommon);//分开检测
                             }
-                            iValueLst.Add(formularText);//记录
+                            iValueLst.Add(formulaScore);//记录
 
                             // Unlike a MAX group, every failing check in an AND group is logged at
                             // once, even when other checks in the group passed.
-                            if (formularText < 1)
+                            if (formulaScore < 1)
                             {
                                 this._ShowErr += (wyCommon.ErrInfo + "\r\n");//记录错误信息
                             }
@@ -274,16 +274,16 @@ namespace MileBex
                         }
 
                         ////判断是否全对
-                        bool iValue = true;
+                        bool allPassed = true;
                         foreach (int iTemp in iValueLst)
                         {
                             // A single result below 1 fails the whole group.
                             if (iTemp < 1)
                             {
-                                iValue = false;
+                                allPassed = false;
                             }
                         }
-                        if (iValue)
+                        if (allPassed)
                         {
                             getAllTotalScores += qvalue;
                         }
@@ -696,8 +696,9 @@ namespace MileBex
                 checktype,
                 
                 /// <summary>
-                /// These names pass the name check but have no handler in pingAll, so rules using
-                /// them always score 0 while still counting toward the possible total.
+                /// Apart from queryorder and querynewtable, these names pass the name check but have
+                /// no handler in pingAll, so rules using them always score 0 while still counting
+                /// toward the possible total.
                 /// </summary>
                 checktabledefadd, 
                 checksortacc, 
@@ -728,101 +729,100 @@ namespace MileBex
             /// <summary>
             /// 填充单类检测语句
             /// </summary>
-            /// <param name="AnsCount"></param>
+            /// <param name="ansCont"></param>
             /// <returns></returns>
-            public static List<WyAccessCom> SingleManage(String AnsCount)
+            public static List<WyAccessCom> SingleManage(String ansCont)
             {
                 WyAccessCom wyCommon;//呈现实体类
                 ArrayList moreList, resLst;//数组
-                String _AnsCont = AnsCount;
                 List<WyAccessCom> WyCommonLst = new List<WyAccessCom>(); //定义实体类的列表，用于存储实体类对象
                 //份单条分开处理
 
-                if (!string.IsNullOrEmpty(_AnsCont))
+                if (!string.IsNullOrEmpty(ansCont))
                 {
                     ////对一些标记甘去处理
-                    foreach (Match mc in Regex.Matches(_AnsCont, "(?=(#MAX))[.\\s\\S]*?(?<=(#ENDMAX))", RegexOptions.IgnoreCase))
+                    foreach (Match mc in Regex.Matches(ansCont, "(?=(#MAX))[.\\s\\S]*?(?<=(#ENDMAX))", RegexOptions.IgnoreCase))
                     {
                         // Removing blank-line pairs joins the text on either side of a removed
                         // block.
-                        _AnsCont = _AnsCont.Replace(mc.Value, "").Replace("\r\n\r\n", "");
+                        ansCont = ansCont.Replace(mc.Value, "").Replace("\r\n\r\n", "");
                     }
-                    foreach (Match mc in Regex.Matches(_AnsCont, "(?=(#AND))[.\\s\\S]*?(?<=(#ENDAND))", RegexOptions.IgnoreCase))
+                    foreach (Match mc in Regex.Matches(ansCont, "(?=(#AND))[.\\s\\S]*?(?<=(#ENDAND))", RegexOptions.IgnoreCase))
                     {
-                        _AnsCont = _AnsCont.Replace(mc.Value, "").Replace("\r\n\r\n", "");
+                        ansCont = ansCont.Replace(mc.Value, "").Replace("\r\n\r\n", "");
                     }
 
                     // This match excludes the #B and #E markers themselves, leaving only the rule
                     // text. The lazy match ends at the first #E.
-                    foreach (Match mc in Regex.Matches(_AnsCont, "(?<=(#B))[.\\s\\S]*?(?=(#E))", RegexOptions.IgnoreCase))
+                    foreach (Match mc in Regex.Matches(ansCont, "(?<=(#B))[.\\s\\S]*?(?=(#E))", RegexOptions.IgnoreCase))
                     {
                         wyCommon = new WyAccessCom();
 
                         // Lines are split on CRLF only, so lone LF line endings keep the whole
                         // rule on one line.
-                        string[] str = Regex.Split(mc.Value, "\r\n", RegexOptions.IgnoreCase);
-                        bool blag = false;//是否大于一条命令的约定，因为每条不一样。
+                        string[] lines = Regex.Split(mc.Value, "\r\n", RegexOptions.IgnoreCase);
+                        bool headerRead = false;//是否大于一条命令的约定，因为每条不一样。
 
                         moreList = new ArrayList();//重新实例化
                         resLst = new ArrayList();
 
-                        if (str.Length > 0)
+                        if (lines.Length > 0)
                         {
-                            for (int i = 0; i < str.Length; i++)
+                            for (int i = 0; i < lines.Length; i++)
                             {
                                 // The first non-empty line is the header, in the form
                                 // name|db$table$column|weight|error text|extra…. Every later line
                                 // goes into RowLst.
-                                if ((str[i] != "") && (str[i] != "\r\n"))
+                                if ((lines[i] != "") && (lines[i] != "\r\n"))
                                 {
-                                    if (blag == false)
+                                    if (headerRead == false)
                                     {
-                                        String[] temp = str[i].Split('|');
+                                        String[] header = lines[i].Split('|');
 
                                         // A header with fewer than four fields leaves the object
                                         // with its defaults, but it is still added. The next lines
                                         // are still treated as rows.
-                                        if (temp.Length >= 4)
+                                        if (header.Length >= 4)
                                         {
-                                            wyCommon.ConventionName = temp[0];
+                                            wyCommon.ConventionName = header[0];
 
-                                            String[] temp2 = temp[1].Split('$');
+                                            String[] target = header[1].Split('$');
 
                                             //需要后面数据分割
-                                            if (temp2.Length == 3)
+                                            if (target.Length == 3)
                                             {
-                                                wyCommon.ColumnName = temp2[2];
+                                                wyCommon.ColumnName = target[2];
                                             }
 
-                                            wyCommon.DbName = temp2[0];
-                                            if (temp2.Length > 1)
+                                            wyCommon.DbName = target[0];
+                                            if (target.Length > 1)
                                             {
-                                                wyCommon.TableName = temp2[1];
+                                                wyCommon.TableName = target[1];
                                             }
 
                                             // A weight that is not an integer throws, and the
                                             // caller then returns 0 for the whole exam.
-                                            wyCommon.QValue = int.Parse(temp[2]);
-                                            wyCommon.ErrInfo = temp[3];
+                                            wyCommon.QValue = int.Parse(header[2]);
+                                            wyCommon.ErrInfo = header[3];
 
                                             //对属性进行转化，方便后面程序的编写。
 
-                                            if (temp.Length > 4)
+                                            if (header.Length > 4)
                                             {
-                                                for (int j = 4; j < temp.Length; j++)
+                                                for (int j = 4; j < header.Length; j++)
                                                 {
-                                                    moreList.Add(temp[j]);
+                                                    moreList.Add(header[j]);
                                                 }
                                                 wyCommon.MoreLst = moreList;
                                             }
 
 
                                         }
-                                        blag = true;
+                                        headerRead = true;
                                     }
                                     else//把列表项全部放入数组列表中
                                     {
-                                        resLst.Add(str[i]);
+                                        resLst.Add(lines[i]);
                                     }
                                 }
                             }
@@ -841,76 +841,75 @@ namespace MileBex
             /// <summary>
             /// 填充Max类检测语句
             /// </summary>
-            /// <param name="AnsCount"></param>
+            /// <param name="ansCont"></param>
             /// <returns></returns>
-            public static ArrayList MaxSingleManage(String AnsCount)
+            public static ArrayList MaxSingleManage(String ansCont)
             {
-                String _AnsCont = AnsCount;
                 ArrayList result = new ArrayList();
-                if (!string.IsNullOrEmpty(_AnsCont))
+                if (!string.IsNullOrEmpty(ansCont))
                 {
                     List<WyAccessCom> WyCommonLst;
                     WyAccessCom wyCommon;//呈现实体类
                     ArrayList moreList, resLst;//数组
 
-                    foreach (Match mc in Regex.Matches(_AnsCont, "(?<=(#MAX))[.\\s\\S]*?(?=(#ENDMAX))", RegexOptions.IgnoreCase))
+                    foreach (Match mc in Regex.Matches(ansCont, "(?<=(#MAX))[.\\s\\S]*?(?=(#ENDMAX))", RegexOptions.IgnoreCase))
                     {
                         WyCommonLst = new List<WyAccessCom>(); //定义实体类的列表，用于存储实体类对象
                         foreach (Match mc2 in Regex.Matches(mc.Value, "(?<=(#B))[.\\s\\S]*?(?=(#E))", RegexOptions.IgnoreCase))
                         {
                             wyCommon = new WyAccessCom();
 
-                            string[] str = Regex.Split(mc2.Value, "\r\n", RegexOptions.IgnoreCase);
-                            bool blag = false;//是否大于一条命令的约定，因为每条不一样。
+                            string[] lines = Regex.Split(mc2.Value, "\r\n", RegexOptions.IgnoreCase);
+                            bool headerRead = false;//是否大于一条命令的约定，因为每条不一样。
 
                             moreList = new ArrayList();//重新实例化
                             resLst = new ArrayList();
 
-                            if (str.Length > 0)
+                            if (lines.Length > 0)
                             {
-                                for (int i = 0; i < str.Length; i++)
+                                for (int i = 0; i < lines.Length; i++)
                                 {
-                                    if ((str[i] != "") && (str[i] != "\r\n"))
+                                    if ((lines[i] != "") && (lines[i] != "\r\n"))
                                     {
-                                        if (blag == false)
+                                        if (headerRead == false)
                                         {
-                                            String[] temp = str[i].Split('|');
+                                            String[] header = lines[i].Split('|');
 
-                                            if (temp.Length >= 4)
+                                            if (header.Length >= 4)
                                             {
-                                                wyCommon.ConventionName = temp[0];
+                                                wyCommon.ConventionName = header[0];
 
-                                                String[] temp2 = temp[1].Split('$');
-                                                if (temp2.Length == 3)
+                                                String[] target = header[1].Split('$');
+                                                if (target.Length == 3)
                                                 {
-                                                    wyCommon.ColumnName = temp2[2];
+                                                    wyCommon.ColumnName = target[2];
                                                 }
-                                                wyCommon.DbName = temp2[0];
-                                                if (temp2.Length > 1)
+                                                wyCommon.DbName = target[0];
+                                                if (target.Length > 1)
                                                 {
-                                                    wyCommon.TableName = temp2[1];
+                                                    wyCommon.TableName = target[1];
                                                 }
 
-                                                wyCommon.QValue = int.Parse(temp[2]);
-                                                wyCommon.ErrInfo = temp[3];
+                                                wyCommon.QValue = int.Parse(header[2]);
+                                                wyCommon.ErrInfo = header[3];
 
                                                 //对属性进行转化，方便后面程序的编写。
-                                                if (temp.Length > 4)
+                                                if (header.Length > 4)
                                                 {
-                                                    for (int j = 4; j < temp.Length; j++)
+                                                    for (int j = 4; j < header.Length; j++)
                                                     {
-                                                        moreList.Add(temp[j]);
+                                                        moreList.Add(header[j]);
                                                     }
                                                     wyCommon.MoreLst = moreList;
                                                 }
 
 
                                             }
-                                            blag = true;
+                                            headerRead = true;
                                         }
                                         else//把列表项全部放入数组列表中
                                         {
-                                            resLst.Add(str[i]);
+                                            resLst.Add(lines[i]);
                                         }
                                     }
                                 }
@@ -932,76 +931,75 @@ namespace MileBex
             /// <summary>
             /// 填充And类检测语句
             /// </summary>
-            /// <param name="AnsCount"></param>
+            /// <param name="ansCont"></param>
             /// <returns></returns>
-            public static ArrayList AndSingleManage(String AnsCount)
+            public static ArrayList AndSingleManage(String ansCont)
             {
-                String _AnsCont = AnsCount;
                 ArrayList result = new ArrayList();
-                if (!string.IsNullOrEmpty(_AnsCont))
+                if (!string.IsNullOrEmpty(ansCont))
                 {
                     List<WyAccessCom> WyCommonLst;
                     WyAccessCom wyCommon;//呈现实体类
                     ArrayList moreList, resLst;//数组
 
-                    foreach (Match mc in Regex.Matches(_AnsCont, "(?<=(#AND))[.\\s\\S]*?(?=(#ENDAND))", RegexOptions.IgnoreCase))
+                    foreach (Match mc in Regex.Matches(ansCont, "(?<=(#AND))[.\\s\\S]*?(?=(#ENDAND))", RegexOptions.IgnoreCase))
                     {
                         WyCommonLst = new List<WyAccessCom>(); //定义实体类的列表，用于存储实体类对象
                         foreach (Match mc2 in Regex.Matches(mc.Value, "(?<=(#B))[.\\s\\S]*?(?=(#E))", RegexOptions.IgnoreCase))
                         {
                             wyCommon = new WyAccessCom();
 
-                            string[] str = Regex.Split(mc2.Value, "\r\n", RegexOptions.IgnoreCase);
-                            bool blag = false;//是否大于一条命令的约定，因为每条不一样。
+                            string[] lines = Regex.Split(mc2.Value, "\r\n", RegexOptions.IgnoreCase);
+                            bool headerRead = false;//是否大于一条命令的约定，因为每条不一样。
 
                             moreList = new ArrayList();//重新实例化
                             resLst = new ArrayList();
 
-                            if (str.Length > 0)
+                            if (lines.Length > 0)
                             {
-                                for (int i = 0; i < str.Length; i++)
+                                for (int i = 0; i < lines.Length; i++)
                                 {
-                                    if ((str[i] != "") && (str[i] != "\r\n"))
+                                    if ((lines[i] != "") && (lines[i] != "\r\n"))
                                     {
-                                        if (blag == false)
+                                        if (headerRead == false)
                                         {
-                                            String[] temp = str[i].Split('|');
+                                            String[] header = lines[i].Split('|');
 
-                                            if (temp.Length >= 4)
+                                            if (header.Length >= 4)
                                             {
-                                                wyCommon.ConventionName = temp[0];
+                                                wyCommon.ConventionName = header[0];
 
-                                                String[] temp2 = temp[1].Split('$');
-                                                if (temp2.Length == 3)
+                                                String[] target = header[1].Split('$');
+                                                if (target.Length == 3)
                                                 {
-                                                    wyCommon.ColumnName = temp2[2];
+                                                    wyCommon.ColumnName = target[2];
                                                 }
-                                                wyCommon.DbName = temp2[0];
-                                                if (temp2.Length > 1)
+                                                wyCommon.DbName = target[0];
+                                                if (target.Length > 1)
                                                 {
-                                                    wyCommon.TableName = temp2[1];
+                                                    wyCommon.TableName = target[1];
                                                 }
 
-                                                wyCommon.QValue = int.Parse(temp[2]);
-                                                wyCommon.ErrInfo = temp[3];
+                                                wyCommon.QValue = int.Parse(header[2]);
+                                                wyCommon.ErrInfo = header[3];
 
                                                 //对属性进行转化，方便后面程序的编写。
-                                                if (temp.Length > 4)
+                                                if (header.Length > 4)
                                                 {
-                                                    for (int j = 4; j < temp.Length; j++)
+                                                    for (int j = 4; j < header.Length; j++)
                                                     {
-                                                        moreList.Add(temp[j]);
+                                                        moreList.Add(header[j]);
                                                     }
                                                     wyCommon.MoreLst = moreList;
                                                 }
 
 
                                             }
-                                            blag = true;
+                                            headerRead = true;
                                         }
                                         else//把列表项全部放入数组列表中
                                         {
-                                            resLst.Add(str[i]);
+                                            resLst.Add(lines[i]);
                                         }
                                     }
                                 }
@@ -1031,25 +1029,25 @@ namespace MileBex
             public static bool CheckAppoint(String appointName, int qValue)
             {
                 Loger.LogNote("检测[ " + appointName + " ]约定命令名\r\n");
-                bool blag = false;
-                foreach (string strLst in Enum.GetNames(typeof(AccessPing.StaticAnalysisClass.ConventType)))
+                bool valid = false;
+                foreach (string conventName in Enum.GetNames(typeof(AccessPing.StaticAnalysisClass.ConventType)))
                 {
-                    if (strLst == appointName.ToLower())
+                    if (conventName == appointName.ToLower())
                     {
-                        blag = true;
+                        valid = true;
                     }
                 }
 
-                if (!blag)
+                if (!valid)
                 {
                     Loger.LogErr("检测[ " + appointName + " ]约定命令名错误！\r\n");
                 }
                 else if (qValue == 0)
                 {
-                    blag = false;
+                    valid = false;
                     Loger.LogErr("检测[ " + appointName + " ]约定权值设置错误，应该是一个大于零的整数！\r\n");
                 }
-                return blag;
+                return valid;
             }
         }
         #endregion

@@ -10,7 +10,7 @@ namespace MileBex
     /// </summary>
     internal static class Loger
     {
-        private static string obj = string.Empty;
+        private static string logLock = string.Empty;
 
         private static void LogNote(string logmsg, LogType lt)
         {
@@ -45,7 +45,7 @@ namespace MileBex
         private static void LogMsg(string logmsg, string filename)
         {
             // Locks on one shared string so concurrent callers never write the same file at once.
-            Monitor.Enter(obj);
+            Monitor.Enter(logLock);
             try
             {
                 filename = Path.Combine(GetLogDirectory(), filename);
@@ -63,7 +63,7 @@ namespace MileBex
             }
             finally
             {
-                Monitor.Exit(obj);
+                Monitor.Exit(logLock);
             }
         }
         #region 获取LogDiectory
@@ -73,9 +73,7 @@ namespace MileBex
         /// <returns></returns>
         private static string GetLogDirectory()
         {
-            string logDirectory = string.Empty;
-
-            logDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
+            string logDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
 
 
             // Checked on every write, so deleting the folder while running only recreates it.
