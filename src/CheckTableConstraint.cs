@@ -128,19 +128,19 @@ namespace MileBex
                     // case-sensitively. Key columns that are not listed do not cause a failure.
                     for (int i = 1; i < columnNameLst.Length; i++)
                     {
-                        bool flag2 = false;
+                        bool isKey = false;
                         for (int j = 0; j < pks.Count; j++)
                         {
                             if (columnNameLst[i] == pks[j])
                             {
-                                flag2 = true;
+                                isKey = true;
                                 break;
                             }
                             
                         }
                         // Keeps looping after a miss so every missing field is logged, not only
                         // the first.
-                        if (flag2 == false)
+                        if (isKey == false)
                         {
                             flag = false;
                             Loger.LogNote("[CheckPrimaryAcc] 字段 " + columnNameLst[i] + " 不是表\"" + com.TableName + "\"的主键");
@@ -473,10 +473,9 @@ namespace MileBex
             {
                 if (columnName == info.ColumnName)
                 {
-                    string type = info.DataType;
                     // The DataType codes are matched as strings exactly as FieldInfo reports them.
                     // A code not listed here leaves the result false.
-                    switch (type)
+                    switch (info.DataType)
                     {
                         case "11":
                             #region
@@ -1067,7 +1066,7 @@ namespace MileBex
             }
             try
             {
-                string testCount = com.MoreLst[0].ToString();
+                string testMode = com.MoreLst[0].ToString();
                 int index = 0;
                 string del = "";
                 // MoreLst[1] is read only when MoreLst has exactly two items. Text that is neither
@@ -1083,9 +1082,9 @@ namespace MileBex
                         index = Convert.ToInt32(com.MoreLst[1].ToString());
                     }
                 }
-                if (testCount.ToUpper() == "A")//全表检测
+                if (testMode.ToUpper() == "A")//全表检测
                 {
-                    bool flag1 = false;
+                    bool rowFound = false;
                     if (del == "")//表示检测所有行
                     {
                         DataTable dt = acc.dataTable("select * from " + QuoteName(com.TableName), dbCompletePath);
@@ -1139,18 +1138,18 @@ namespace MileBex
                                     // the first mismatch.
                                     if (tempByList.Count == tempSt.Length)
                                     {
-                                        flag1 = true;
+                                        rowFound = true;
                                         break;
                                     }
-                                    flag1 = false;
+                                    rowFound = false;
                                 }
-                                if (!flag1)
+                                if (!rowFound)
                                 {
                                     break;
                                 }
                                
                             }
-                            if (flag1)
+                            if (rowFound)
                             {
                                 Loger.LogNote("[CheckFieldAcc]" + com.ConventionName + " 表”" + com.TableName + "“查询表中所有记录正确！");
                                 weightNo = com.QValue;
@@ -1201,18 +1200,18 @@ namespace MileBex
                                     }
                                     if (tempByList.Count == tempSt.Length)
                                     {
-                                        flag1 = true;
+                                        rowFound = true;
                                         break;
                                     }
-                                    flag1 = false;
+                                    rowFound = false;
                                 }
                                 // In DEL mode any expected row still present fails the whole rule.
-                                if (flag1)
+                                if (rowFound)
                                 {
                                     break;
                                 }
                             }
-                            if (flag1)
+                            if (rowFound)
                             {
                                 Loger.LogNote("[CheckFieldAcc]" + com.ConventionName + " 表”" + com.TableName + "“判断表中是否删除某些记录失败！");
                                 weightNo = 0;
@@ -1224,9 +1223,9 @@ namespace MileBex
                         }
                     }
                 }
-                else if (testCount.ToUpper() == "F")//按具体的查找条件查询
+                else if (testMode.ToUpper() == "F")//按具体的查找条件查询
                 {
-                    bool flag1 = false;
+                    bool passed = false;
                     List<FieldInfo> infos = acc.VB_GetColumnInfo(com.TableName, dbCompletePath);
                     if ((del == "") && (index == 0))
                     {
@@ -1276,8 +1275,8 @@ namespace MileBex
                                         for (int i = 0; i < tempSt.Length; i++)
                                         {
                                             string key = tempSt[i].Split(new string[] { "$" }, StringSplitOptions.None)[0];
-                                            string value1 = tempSt[i].Split(new string[] { "$" }, StringSplitOptions.None)[1];
-                                            dicStrList.Add(key, value1);
+                                            string expectedValue = tempSt[i].Split(new string[] { "$" }, StringSplitOptions.None)[1];
+                                            dicStrList.Add(key, expectedValue);
                                         }
                                         foreach (DataRow row in dataRows)
                                         {
@@ -1300,12 +1299,12 @@ namespace MileBex
                                             // which equals the number of dictionary pairs.
                                             if (tempByList.Count == tempSt.Length)
                                             {
-                                                flag1 = true;
+                                                passed = true;
                                                 break;
                                             }
-                                            flag1 = false;
+                                            passed = false;
                                         }
-                                        if (flag1)
+                                        if (passed)
                                         {
                                             continue;
                                         }
@@ -1356,19 +1355,19 @@ namespace MileBex
                                             }
                                             if (tempByList.Count == tempSt.Length)
                                             {
-                                                flag1 = true;
+                                                passed = true;
                                                 break;
                                             }
-                                            flag1 = false;
+                                            passed = false;
                                         }
-                                        if (!flag1)
+                                        if (!passed)
                                         {
                                             break;
                                         }
                                     }
                                 }
                             }
-                            if (flag1)
+                            if (passed)
                             {
                                 Loger.LogNote("[CheckFieldAcc]" + com.ConventionName + " 表”" + com.TableName + "“中检测查找表中是否有此记录正确！");
                                 weightNo = com.QValue;
@@ -1405,17 +1404,17 @@ namespace MileBex
                                     DataRow[] dataRows = dt.Select(tempStr[0] + " = '" + tempStr[1] + "'");
                                     if (dataRows == null)
                                     {
-                                        flag1 = true;
+                                        passed = true;
                                         continue;
                                     }
                                     else if (dataRows != null && dataRows.Length == 0)
                                     {
-                                        flag1 = true;
+                                        passed = true;
                                         continue;
                                     }
                                     else
                                     {
-                                        flag1 = false;
+                                        passed = false;
                                         break;
                                     }
                                 }
@@ -1430,22 +1429,22 @@ namespace MileBex
                                     DataRow[] dataRows = dt.Select(infos[0].ColumnName + " = '" + tempSt[0] + "'");
                                     if (dataRows == null)
                                     {
-                                        flag1 = true;
+                                        passed = true;
                                         continue;
                                     }
                                     else if (dataRows != null && dataRows.Length == 0)
                                     {
-                                        flag1 = true;
+                                        passed = true;
                                         continue;
                                     }
                                     else
                                     {
-                                        flag1 = false;
+                                        passed = false;
                                         break;
                                     }
                                 }
                             }
-                            if (flag1)
+                            if (passed)
                             {
                                 Loger.LogNote("[CheckFieldAcc]" + com.ConventionName + " 表”" + com.TableName + "“中检测查找表中是否已删除了该记录正确！");
                                 weightNo = com.QValue;
@@ -1490,8 +1489,8 @@ namespace MileBex
                                     for (int i = 0; i < tempSt.Length; i++)
                                     {
                                         string key = tempSt[i].Split(new string[] { "$" }, StringSplitOptions.None)[0];
-                                        string value1 = tempSt[i].Split(new string[] { "$" }, StringSplitOptions.None)[1];
-                                        dicStrList.Add(key, value1);
+                                        string expectedValue = tempSt[i].Split(new string[] { "$" }, StringSplitOptions.None)[1];
+                                        dicStrList.Add(key, expectedValue);
                                     }
                                     foreach (KeyValuePair<string, string> item in dicStrList)
                                     {
@@ -1502,17 +1501,17 @@ namespace MileBex
                                         string secondData = item.Value;
                                         if (CompareData(dataType, firstData, secondData))
                                         {
-                                            flag1 = true;
+                                            passed = true;
                                             continue;
                                         }
                                         {
-                                            flag1 = false;
+                                            passed = false;
                                             break;
                                         }
 
                                     }
                                     
-                                    if (!flag1)
+                                    if (!passed)
                                     {
                                         break;
                                     }
@@ -1527,21 +1526,21 @@ namespace MileBex
                                         string secondData = tempSt[i];
                                         if (CompareData(dataType, firstData, secondData))
                                         {
-                                            flag1 = true;
+                                            passed = true;
                                             continue;
                                         }
                                         {
-                                            flag1 = false;
+                                            passed = false;
                                             break;
                                         }
                                     }
-                                    if (!flag1)
+                                    if (!passed)
                                     {
                                         break;
                                     }
                                 }
                             }
-                            if (flag1)
+                            if (passed)
                             {
                                 Loger.LogNote("[CheckFieldAcc]" + com.ConventionName + " 表”" + com.TableName + "“中查找第" + index + "行记录正确！");
                                 weightNo = com.QValue;
@@ -1602,17 +1601,17 @@ namespace MileBex
             }
             try
             {
-                int index = 0;
+                int mode = 0;
                 string[] tables = com.RowLst[0].ToString().Split(new string[] { "#" }, StringSplitOptions.None);//所有表
                 if ((com.MoreLst != null) && (com.MoreLst.Count == 1))
                 {
-                    index = Convert.ToInt32(com.MoreLst[0].ToString());
+                    mode = Convert.ToInt32(com.MoreLst[0].ToString());
                 }
                 else
                 {
-                    index = 0;
+                    mode = 0;
                 }
-                if (index == 0)//只检查表
+                if (mode == 0)//只检查表
                 {
                     List<string> names = acc.GetTableNames(dbCompletePath);
                     if (names.Count == 0)
@@ -1850,7 +1849,7 @@ namespace MileBex
                     foreach (object value in com.RowLst)
                     {
                         string[] tempSt = ((string)value).Split(new string[] { "#" }, StringSplitOptions.None);
-                        string tempSName = tempSt[0];
+                        string indexName = tempSt[0];
                         string columnName = "";
                         string flag = "";
                         for (int i = 1; i < tempSt.Length; i++)
@@ -1863,7 +1862,7 @@ namespace MileBex
                                 flag = tempSt[i].Split(new string[] { "|" }, StringSplitOptions.None)[1];
                                 foreach (IndexInfo info in infos)
                                 {
-                                    if (tempSName == info.IndexName)
+                                    if (indexName == info.IndexName)
                                     {
                                         //检查表的索引行与检查约定表的索引行列名称是否相等，且比对flag字符串
                                         if ((columnName == info.ColumnName) && (flag == info.Flag))
@@ -1892,7 +1891,7 @@ namespace MileBex
                                 columnName = tempSt[i];
                                 foreach (IndexInfo info in infos)
                                 {
-                                    if (tempSName == info.IndexName)
+                                    if (indexName == info.IndexName)
                                     {
                                         //检查表的索引行与检查约定表的索引行列名称是否相等
                                         if (columnName == info.ColumnName)
@@ -1987,9 +1986,9 @@ namespace MileBex
             }
             try
             {
-                List<ForeignKeysInfo> info = acc.GetForeignKeysInfo(com.TableName);
+                List<ForeignKeysInfo> infos = acc.GetForeignKeysInfo(com.TableName);
                 // A table with no foreign-key information fails without reading the rule.
-                if (info == null || info.Count == 0)
+                if (infos == null || infos.Count == 0)
                 {
                     Loger.LogNote("[CheckRelationAcc]" + com.ConventionName + "检测关联失败！");
                     weightNo = 0;
@@ -2001,9 +2000,9 @@ namespace MileBex
                     string[] tempPST = com.RowLst[0].ToString().Split(new string[] { "#" }, StringSplitOptions.None);
                     for (int i = 0; i < tempPST.Length; i++)
                     {
-                        foreach (ForeignKeysInfo temp in info)
+                        foreach (ForeignKeysInfo info in infos)
                         {
-                            if ((tempPST[i] == temp.PKColumnName))
+                            if ((tempPST[i] == info.PKColumnName))
                             {
                                 contains = true;
                                 break;
@@ -2032,12 +2031,12 @@ namespace MileBex
                             // Each entry starts unmatched, so a matching table with a different
                             // column fails it.
                             contains = false;
-                            foreach (ForeignKeysInfo info1 in info)
+                            foreach (ForeignKeysInfo info in infos)
                             {
 
-                                if (fKTableName == info1.FKTableName)
+                                if (fKTableName == info.FKTableName)
                                 {
-                                    if (fKColumnName == info1.FKColumnName)
+                                    if (fKColumnName == info.FKColumnName)
                                     {
                                         contains = true;
                                         break;
@@ -2198,9 +2197,9 @@ namespace MileBex
                         for (int j = 0; j < int.Parse(fCount); j++)
                         {
                             objField = objAccess.GetPorperty(objRelation, "Fields", new object[] { j });
-                            string strName1 = objAccess.GetPorperty(objField, "Name").ToString();
+                            string strFieldName = objAccess.GetPorperty(objField, "Name").ToString();
                             string strForeignName = objAccess.GetPorperty(objField, "ForeignName").ToString();
-                            if ((strName1 == FPColumn) && (strForeignName == FRColumn))
+                            if ((strFieldName == FPColumn) && (strForeignName == FRColumn))
                             {
                                 //检测是否存在相应的关系属性
                                 if (checkAttribute)
@@ -2303,11 +2302,11 @@ namespace MileBex
         /// <returns></returns>
         private string GetRation(Object objAttributes)
         {
-            long flag = 0, result = Convert.ToInt64(objAttributes.ToString());
+            long flag = 0, attributes = Convert.ToInt64(objAttributes.ToString());
             string strReation = "";
             
             //检查最低位 0为“参照完整性”、1为“唯一性”、2为“不强制参照完整性”
-            flag =result % 4;
+            flag =attributes % 4;
             // A remainder of 3 adds no first name, so the text then starts with a comma. Names are
             // still found by substring.
             switch (flag)
@@ -2326,7 +2325,7 @@ namespace MileBex
             }
 
            //检查第三位 0为不继承、1为继承
-           flag = result / 4 % 2;
+           flag = attributes / 4 % 2;
             switch (flag)
             {
                 case 0:
@@ -2337,7 +2336,7 @@ namespace MileBex
                     break;
             }
             //检查第9位 0为不支持更新、1为支持更新
-            flag = result / 256 % 2;
+            flag = attributes / 256 % 2;
             switch (flag)
             {
                 case 0:
@@ -2348,7 +2347,7 @@ namespace MileBex
                     break;
             }
             //第12位 0为不支持删除、1为支持删除
-            flag = result / 4096 % 2;
+            flag = attributes / 4096 % 2;
             switch (flag)
             {
                 case 0:
@@ -2359,7 +2358,7 @@ namespace MileBex
                     break;
             }
             //第24位 0表示表之间的连接是内连接、1表示表之间的连接是左连接、2表示表之间的连接是右连接
-            flag = result / (1024 * 1024 * 16) % 4;
+            flag = attributes / (1024 * 1024 * 16) % 4;
             switch (flag)
             {
                 case 0:
@@ -2420,10 +2419,10 @@ namespace MileBex
                 //检查表字段属性
                 objAccess = new AccessOperate(dbCompletePath);
                 objAccDB = objAccess.CallMethod(objAccess.AccApp, "CurrentDb", null);
-                foreach (string tkNames in tbNames)
+                foreach (string tableName in tbNames)
                 {
                     // The table name comparison ignores case.
-                    if (com.TableName.ToUpper() == tkNames.ToUpper())
+                    if (com.TableName.ToUpper() == tableName.ToUpper())
                     {
                         foreach (object value in com.RowLst)
                         {
@@ -2434,17 +2433,17 @@ namespace MileBex
                             string propValue = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[1].Trim();
                             objTableDefs = objAccess.GetPorperty(objAccDB, "TableDefs", new object[] { com.TableName });
                             objFields = objAccess.GetPorperty(objTableDefs, "Fields");
-                            string Count = objAccess.GetPorperty(objFields, "Count").ToString();
-                            for (int i = 0; i < int.Parse(Count); i++)
+                            string fCount = objAccess.GetPorperty(objFields, "Count").ToString();
+                            for (int i = 0; i < int.Parse(fCount); i++)
                             {
                                 // Errors reading a field are swallowed here, and the loop moves to
                                 // the next field.
                                 try
                                 {
                                     objField = objAccess.GetPorperty(objTableDefs, "Fields", new object[] { i });
-                                    string tbName = objAccess.GetPorperty(objField, "Name").ToString();
+                                    string fieldName = objAccess.GetPorperty(objField, "Name").ToString();
                                     //判断是否有该字段
-                                    if (com.ColumnName == tbName)
+                                    if (com.ColumnName == fieldName)
                                     {
                                         // A property missing from the matched field throws in DAO,
                                         // and the check scores 0 immediately.
@@ -2491,14 +2490,14 @@ namespace MileBex
                             string propName = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[0].Trim();
                             string propValue = value.ToString().Split(new string[] { "=" }, StringSplitOptions.None)[1].Trim();
                             objFields = objAccess.GetPorperty(objQueryDef, "Fields");
-                            string Count = objAccess.GetPorperty(objFields, "Count").ToString();
-                            for (int j = 0; j < int.Parse(Count); j++)
+                            string fCount = objAccess.GetPorperty(objFields, "Count").ToString();
+                            for (int j = 0; j < int.Parse(fCount); j++)
                             {
                                 try
                                 {
                                     objField = objAccess.GetPorperty(objQueryDef, "Fields", new object[] { j });
-                                    string tbName = objAccess.GetPorperty(objField, "Name").ToString();
-                                    if (com.ColumnName == tbName)
+                                    string fieldName = objAccess.GetPorperty(objField, "Name").ToString();
+                                    if (com.ColumnName == fieldName)
                                     {
                                         try
                                         {
@@ -2764,7 +2763,7 @@ namespace MileBex
             Object objDoCmd = null;
             Object objCount = null;
             Object objForm = null;
-            Object objForm1 = null;
+            Object objOpenForm = null;
             try
             {
                 objAccess = new AccessOperate(dbCompletePath);
@@ -2774,86 +2773,85 @@ namespace MileBex
                 for (int i = 0; i < int.Parse(objCount.ToString()); i++)
                 {
                     objForm = objAccess.GetPorperty(objAllForms, "Item", new object[] { i });//取i 窗体
-                    string strFormName = objAccess.GetPorperty(objForm, "Name").ToString().ToString().Trim().ToUpper();//窗体名称
+                    string strFormName = objAccess.GetPorperty(objForm, "Name").ToString().Trim().ToUpper();//窗体名称
                     if (strFormName == com.MoreLst[0].ToString().Trim().ToUpper())
                     {
                         //对需要检查的窗体执行打开操作
                         objAccess.CallMethod(objDoCmd, "OpenForm", new object[] { strFormName, 1 });
-                        objForm1 = objAccess.GetPorperty(objAccess.AccApp, "Forms", new object[] { 0 });//当前窗体
+                        objOpenForm = objAccess.GetPorperty(objAccess.AccApp, "Forms", new object[] { 0 });//当前窗体
 
                         //检查具体窗体的属性
                         foreach (string value in com.RowLst)
                         {
                             result = false;
                             string[] temp = value.Split(new string[] { "=" }, StringSplitOptions.None);
-                            string tempNo = temp[0].ToUpper();
-                            switch (tempNo)
+                            switch (temp[0].ToUpper())
                             {
                                 case "T":
-                                    string strTitle = objAccess.GetPorperty(objForm1, "Caption").ToString().Trim().ToUpper();
+                                    string strTitle = objAccess.GetPorperty(objOpenForm, "Caption").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strTitle)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "D":
-                                    string strDataSource = objAccess.GetPorperty(objForm1, "RecordSource").ToString().Trim().ToUpper();
+                                    string strDataSource = objAccess.GetPorperty(objOpenForm, "RecordSource").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strDataSource)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "N":
-                                    string strNavigational = objAccess.GetPorperty(objForm1, "NavigationButtons").ToString().Trim().ToUpper();
+                                    string strNavigational = objAccess.GetPorperty(objOpenForm, "NavigationButtons").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strNavigational)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "S":
-                                    string strScrollBar = objAccess.GetPorperty(objForm1, "ScrollBars").ToString().Trim().ToUpper();
+                                    string strScrollBar = objAccess.GetPorperty(objOpenForm, "ScrollBars").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strScrollBar)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "P":
-                                    string strPicture = objAccess.GetPorperty(objForm1, "Picture").ToString().Trim().ToUpper();
+                                    string strPicture = objAccess.GetPorperty(objOpenForm, "Picture").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strPicture)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "L":
-                                    string strLine = objAccess.GetPorperty(objForm1, "DividingLines").ToString().Trim().ToUpper();
+                                    string strLine = objAccess.GetPorperty(objOpenForm, "DividingLines").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strLine)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "B":
-                                    string strBorder = objAccess.GetPorperty(objForm1, "BorderStyle").ToString().Trim().ToUpper();
+                                    string strBorder = objAccess.GetPorperty(objOpenForm, "BorderStyle").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strBorder)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "C":
-                                    string strFormCloseButton = objAccess.GetPorperty(objForm1, "CloseButton").ToString().Trim().ToUpper();
+                                    string strFormCloseButton = objAccess.GetPorperty(objOpenForm, "CloseButton").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strFormCloseButton)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "R":
-                                    string strRecordSelector = objAccess.GetPorperty(objForm1, "RecordSelectors").ToString().Trim().ToUpper();
+                                    string strRecordSelector = objAccess.GetPorperty(objOpenForm, "RecordSelectors").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strRecordSelector)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "AA":
-                                    string strAddOfAllow = objAccess.GetPorperty(objForm1, "AllowAdditions").ToString().Trim().ToUpper();
+                                    string strAddOfAllow = objAccess.GetPorperty(objOpenForm, "AllowAdditions").ToString().Trim().ToUpper();
                                     // AllowAdditions is compared as 0/1. Every other Allow*
                                     // property is compared as the property's own text.
                                     if (strAddOfAllow.ToUpper() == "FALSE")
@@ -2870,28 +2868,28 @@ namespace MileBex
                                     }
                                     break;
                                 case "AD":
-                                    string strDelOfAllow = objAccess.GetPorperty(objForm1, "AllowDeletions").ToString().Trim().ToUpper();
+                                    string strDelOfAllow = objAccess.GetPorperty(objOpenForm, "AllowDeletions").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strDelOfAllow)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "AE":
-                                    string strEditOfAllow = objAccess.GetPorperty(objForm1, "AllowEdits").ToString().Trim().ToUpper();
+                                    string strEditOfAllow = objAccess.GetPorperty(objOpenForm, "AllowEdits").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strEditOfAllow)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "AF":
-                                    string strFilterOfAllow = objAccess.GetPorperty(objForm1, "AllowFilters").ToString().Trim().ToUpper();
+                                    string strFilterOfAllow = objAccess.GetPorperty(objOpenForm, "AllowFilters").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strFilterOfAllow)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "F":
-                                    string strFilter = objAccess.GetPorperty(objForm1, "Filter").ToString().Trim().ToUpper();
+                                    string strFilter = objAccess.GetPorperty(objOpenForm, "Filter").ToString().Trim().ToUpper();
                                     // The filter is taken from character 2 onward rather than from
                                     // temp[1], so a filter that itself contains "=" is kept whole.
                                     // This assumes the code is "F".
@@ -2901,14 +2899,14 @@ namespace MileBex
                                     }
                                     break;
                                 case "CB":
-                                    string strControlBox = objAccess.GetPorperty(objForm1, "ControlBox").ToString().Trim().ToUpper();
+                                    string strControlBox = objAccess.GetPorperty(objOpenForm, "ControlBox").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strControlBox)
                                     {
                                         result = true;
                                     }
                                     break;
                                 case "CP":
-                                    string strPictureCoverOrAll = objAccess.GetPorperty(objForm1, "PictureTiling").ToString().Trim().ToUpper();
+                                    string strPictureCoverOrAll = objAccess.GetPorperty(objOpenForm, "PictureTiling").ToString().Trim().ToUpper();
                                     if (temp[1].ToUpper() == strPictureCoverOrAll)
                                     {
                                         result = true;
@@ -2943,7 +2941,7 @@ namespace MileBex
             }
             finally
             {
-                objForm1 = null;
+                objOpenForm = null;
                 objForm = null;
                 objDoCmd = null;
                 objAllForms = null;
@@ -3128,8 +3126,8 @@ namespace MileBex
                 return 0;
             }
             Loger.LogNote("[QueryOrder]要打开的数据库路径为： " + dbCompletePath);
-            string flag = com.MoreLst[0].ToString();//窗体类型
-            string strCheckBox = com.MoreLst[1].ToString();//窗体名称
+            string formType = com.MoreLst[0].ToString();//窗体类型
+            string strTargetForm = com.MoreLst[1].ToString();//窗体名称
             string strName = com.MoreLst[2].ToString();//窗体中复选框的名称
             AccessOperate objAccess = null;
             Object objAllForms = null;
@@ -3139,17 +3137,17 @@ namespace MileBex
             Object objAllControls = null;
             Object objCNumber = null;
             Object objAccControl = null;
-            Object objForm1 = null;
+            Object objOpenForm = null;
 
             try
             {
                 objAccess = new AccessOperate(dbCompletePath);
                 //获取对应的窗体集合或者报表集合
-                 if (flag.Trim() == "1")
+                 if (formType.Trim() == "1")
                 {
                     objAllForms = objAccess.GetPorperty(objAccess.AccDBs, "AllForms");
                 }
-                else if (flag.Trim() == "2")
+                else if (formType.Trim() == "2")
                 {
                     objAllForms = objAccess.GetPorperty(objAccess.AccDBs, "AllReports");
                 }
@@ -3159,23 +3157,23 @@ namespace MileBex
                 for (int i = 0; i < int.Parse(objCount.ToString()); i++)
                 {
                     objForm = objAccess.GetPorperty(objAllForms, "Item", new object[] { i });
-                    string strFormName = objAccess.GetPorperty(objForm, "Name").ToString().ToString().Trim().ToUpper();
-                    if (strFormName.ToUpper() == strCheckBox.ToUpper())
+                    string strFormName = objAccess.GetPorperty(objForm, "Name").ToString().Trim().ToUpper();
+                    if (strFormName.ToUpper() == strTargetForm.ToUpper())
                     {
                         objDoCmd = objAccess.GetPorperty(objAccess.AccApp, "DoCmd");
-                        if (flag == "1")
+                        if (formType == "1")
                         {
                             // Opens the object with view 1, then reads the first open form or
                             // report. This assumes no other one is open.
                             objAccess.CallMethod(objDoCmd, "OpenForm", new object[] { strFormName, 1 });//打开窗体
-                            objForm1 = objAccess.GetPorperty(objAccess.AccApp, "Forms", new object[] { 0 });
+                            objOpenForm = objAccess.GetPorperty(objAccess.AccApp, "Forms", new object[] { 0 });
                         }
-                        else if (flag == "2")
+                        else if (formType == "2")
                         {
                             objAccess.CallMethod(objDoCmd, "OpenReport", new object[] { strFormName, 1 });//打开报表
-                            objForm1 = objAccess.GetPorperty(objAccess.AccApp, "Reports", new object[] { 0 });
+                            objOpenForm = objAccess.GetPorperty(objAccess.AccApp, "Reports", new object[] { 0 });
                         }
-                        objAllControls = objAccess.GetPorperty(objForm1, "Controls");//窗体中所有控件
+                        objAllControls = objAccess.GetPorperty(objOpenForm, "Controls");//窗体中所有控件
                         objCNumber = objAccess.GetPorperty(objAllControls, "Count");
                         for (int j = 0; j < int.Parse(objCNumber.ToString()); j++)
                         {
@@ -3220,7 +3218,7 @@ namespace MileBex
                 objAllControls = null;
                 objAccControl = null;
                 objAllForms = null;
-                objForm1 = null;
+                objOpenForm = null;
                 objForm = null;
                 objCNumber = null;
                 objDoCmd = null;
