@@ -25,9 +25,6 @@ namespace MileBex
         /// </summary>
         public int CheckLabel(WyAccessCom wyc)
         {
-            string strConName = string.Empty;
-            string strErrMsg = string.Empty;
-            string strErr = string.Empty;
            
             string strModType = string.Empty;
             string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
@@ -678,7 +675,7 @@ namespace MileBex
         /// </summary>
         public int CheckPosition(WyAccessCom wyc)
         {
-            object objForm = null; 
+            object objControl = null; 
             string strFrmName = string.Empty;
             string strConName = string.Empty;
             AccessOperate AccOper = null;
@@ -711,9 +708,9 @@ namespace MileBex
 
                     for (int i = 0; i < Int32.Parse(countforms.ToString()); i++)
                     {
-                        object obj = AccOper.GetPorperty(AllForm, "Item", new object[] { i });
+                        object objFormItem = AccOper.GetPorperty(AllForm, "Item", new object[] { i });
 
-                        string temp = AccOper.GetPorperty(obj, "Name").ToString().Trim().ToUpper();
+                        string temp = AccOper.GetPorperty(objFormItem, "Name").ToString().Trim().ToUpper();
                         if (temp == wyc.MoreLst[1].ToString().Trim().ToUpper())
                         {
                             strFrmName = temp;
@@ -745,7 +742,7 @@ namespace MileBex
                                 {
                                     strConName = temCons;
 
-                                    objForm = objCon;
+                                    objControl = objCon;
                                 }
 
                             }
@@ -761,9 +758,9 @@ namespace MileBex
 
                     for (int i = 0; i < Int32.Parse(countrpts.ToString()); i++)
                     {
-                        object obj = AccOper.GetPorperty(objreport, "Item", new object[] { i });
+                        object objReportItem = AccOper.GetPorperty(objreport, "Item", new object[] { i });
 
-                        string temp = AccOper.GetPorperty(obj, "Name").ToString().Trim().ToUpper();
+                        string temp = AccOper.GetPorperty(objReportItem, "Name").ToString().Trim().ToUpper();
 
                         if (temp == wyc.MoreLst[1].ToString().Trim().ToUpper())
                         {
@@ -793,7 +790,7 @@ namespace MileBex
                                 {
                                     strConName = temCons;
 
-                                    objForm = objCon;
+                                    objControl = objCon;
                                 }
 
                             }
@@ -831,7 +828,7 @@ namespace MileBex
                         {
                             case "left":
                                 {
-                                    object objectleft = AccOper.GetPorperty(objForm, "Left");
+                                    object objectleft = AccOper.GetPorperty(objControl, "Left");
 
 
                                     // Positions and sizes are in twips and accept a difference of
@@ -851,7 +848,7 @@ namespace MileBex
                                 }
                             case "top":
                                 {
-                                    object objecttop = AccOper.GetPorperty(objForm, "Top");
+                                    object objecttop = AccOper.GetPorperty(objControl, "Top");
 
 
                                     if ((Int32.Parse(objecttop.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
@@ -868,7 +865,7 @@ namespace MileBex
                                 }
                             case "width":
                                 {
-                                    object objectwith = AccOper.GetPorperty(objForm, "Width");
+                                    object objectwith = AccOper.GetPorperty(objControl, "Width");
 
 
                                     if ((Int32.Parse(objectwith.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
@@ -885,7 +882,7 @@ namespace MileBex
                                 }
                             case "height":
                                 {
-                                    object objectheight = AccOper.GetPorperty(objForm, "Height");
+                                    object objectheight = AccOper.GetPorperty(objControl, "Height");
 
 
                                     if ((Int32.Parse(objectheight.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim())) 
@@ -902,7 +899,7 @@ namespace MileBex
                                 }
                             case "caption":
                                 {
-                                    object objetcontrol = AccOper.GetPorperty(objForm, "Caption");
+                                    object objetcontrol = AccOper.GetPorperty(objControl, "Caption");
 
                                     if (objetcontrol.ToString().Trim() == strSetRow[1].Trim())
                                     {
@@ -953,7 +950,7 @@ namespace MileBex
             }
             finally
             {
-                objForm = null;            
+                objControl = null;            
 
                 AccOper = null;
 
@@ -970,9 +967,7 @@ namespace MileBex
             object obAccCons = null;
 
             AccessOperate AccOper = null;
-            string ExceptMsg = string.Empty;
             string strErrMsg = string.Empty;
-            string strErr = string.Empty;
 
             string strRit = string.Empty;
             string strFor = string.Empty;
@@ -1020,10 +1015,10 @@ namespace MileBex
                     // A row with no '=' gives pos = -1. Substring then throws, and the catch block
                     // scores 0.
                     pos = strTemp.IndexOf("=");
-                    string str1 = strTemp.Substring(0, pos);
-                    strLstCodes.Add(str1);
-                    string str2 = strTemp.Substring(pos + 1, strTemp.Length - (pos + 1));
-                    strLstCodes.Add(str2);
+                    string strKey = strTemp.Substring(0, pos);
+                    strLstCodes.Add(strKey);
+                    string strExpected = strTemp.Substring(pos + 1, strTemp.Length - (pos + 1));
+                    strLstCodes.Add(strExpected);
 
                         if (strLstCodes.Count == 2)
                         {
@@ -1035,9 +1030,9 @@ namespace MileBex
 
                                 case "decimal":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "DecimalPlaces");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "DecimalPlaces");
 
-                                        if (Int32.Parse(objobj.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
+                                        if (Int32.Parse(objValue.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
                                         {
 
                                             continue;
@@ -1046,7 +1041,7 @@ namespace MileBex
                                         {
                                             strErrMsg = "文本框的小数位数设置有误";
                                             strRit = strLstCodes[1] + "位";
-                                            strFor = objobj.ToString() + "位";
+                                            strFor = objValue.ToString() + "位";
 
                                             // 255 is the value that is logged as "automatic"
                                             // decimal places. It only changes the wording, not the
@@ -1055,7 +1050,7 @@ namespace MileBex
                                             {
                                                 strRit = "自动";
                                             }
-                                            else if (Int32.Parse(objobj.ToString()) == 255)
+                                            else if (Int32.Parse(objValue.ToString()) == 255)
                                             {
                                                 strFor = "自动";
                                             }
@@ -1068,9 +1063,9 @@ namespace MileBex
                                 #region "scrollbar"
                                 case "scrollbar":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "ScrollBars");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "ScrollBars");
 
-                                        if (Int32.Parse(objobj.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
+                                        if (Int32.Parse(objValue.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
                                         {
 
                                             continue;
@@ -1081,7 +1076,7 @@ namespace MileBex
                                             // The numeric scroll bar codes are turned into
                                             // readable names for the log; see GetScrollBarStyle.
                                             strRit = GetScrollBarStyle(Int32.Parse(strLstCodes[1]));
-                                            strFor = GetScrollBarStyle(Int32.Parse(objobj.ToString()));
+                                            strFor = GetScrollBarStyle(Int32.Parse(objValue.ToString()));
                                             Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErrMsg + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
                                             return 0;
                                         }
@@ -1091,9 +1086,9 @@ namespace MileBex
                                 #region "CanGrow"
                                 case "cangrow":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "CanGrow");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "CanGrow");
 
-                                        if (Convert.ToInt32(objobj) == Int32.Parse(strLstCodes[1].Trim()))
+                                        if (Convert.ToInt32(objValue) == Int32.Parse(strLstCodes[1].Trim()))
                                         {
                                             continue;
                                         }
@@ -1120,9 +1115,9 @@ namespace MileBex
                                 #region "CanShrink"
                                 case "canshrink":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "CanShrink");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "CanShrink");
 
-                                        if (Convert.ToInt32(objobj) == Int32.Parse(strLstCodes[1].Trim()))
+                                        if (Convert.ToInt32(objValue) == Int32.Parse(strLstCodes[1].Trim()))
                                         {
                                             continue;
                                         }
@@ -1149,9 +1144,9 @@ namespace MileBex
                                 #region "LineSpacing"
                                 case "linespacing":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "LineSpacing");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "LineSpacing");
 
-                                        if (Int32.Parse(objobj.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
+                                        if (Int32.Parse(objValue.ToString().Trim()) == Int32.Parse(strLstCodes[1].Trim()))
                                         {
                                             continue;
                                         }
@@ -1160,7 +1155,7 @@ namespace MileBex
                                             strErrMsg = "文本框的行距设置有误";
 
                                             strRit = strLstCodes[1];
-                                            strFor = objobj.ToString();
+                                            strFor = objValue.ToString();
                                             Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErrMsg + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
                                             return 0;
                                         }
@@ -1170,12 +1165,12 @@ namespace MileBex
                                 #region "EnterKey"
                                 case "enterkey":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "EnterKeyBehavior");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "EnterKeyBehavior");
 
                                         // Both sides are parsed as Boolean here, so the expected
                                         // value must be written as True or False. A 0/1 value
                                         // throws, and the catch block scores 0.
-                                        if (Boolean.Parse(objobj.ToString().Trim()) == Boolean.Parse(strLstCodes[1].Trim()))
+                                        if (Boolean.Parse(objValue.ToString().Trim()) == Boolean.Parse(strLstCodes[1].Trim()))
                                         {
 
                                             continue;
@@ -1204,13 +1199,13 @@ namespace MileBex
                                 #region "AutoCorrect"
                                 case "autocorrect":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "AllowAutoCorrect");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "AllowAutoCorrect");
 
                                         // Only the exact text "1" means true; any other expected
                                         // value means false.
-                                        bool strSetRow = strLstCodes[1].Trim() == "1" ? true : false;
+                                        bool blnExpected = strLstCodes[1].Trim() == "1" ? true : false;
 
-                                        if (Boolean.Parse(objobj.ToString().Trim()) == strSetRow)
+                                        if (Boolean.Parse(objValue.ToString().Trim()) == blnExpected)
                                         {
                                             continue;
                                         }
@@ -1236,9 +1231,9 @@ namespace MileBex
                                 #region "AutoTab"
                                 case "autotab":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "AutoTab");
-                                        bool strSetRow = strLstCodes[1].Trim() == "1" ? true : false;
-                                        if (Boolean.Parse(objobj.ToString().Trim()) == strSetRow)
+                                        object objValue = AccOper.GetPorperty(obAccCons, "AutoTab");
+                                        bool blnExpected = strLstCodes[1].Trim() == "1" ? true : false;
+                                        if (Boolean.Parse(objValue.ToString().Trim()) == blnExpected)
                                         {
 
                                             continue;
@@ -1266,11 +1261,11 @@ namespace MileBex
                                 #region "Password"
                                 case "inputmask":
                                     {
-                                        object objobj = AccOper.GetPorperty(obAccCons, "InputMask");
+                                        object objValue = AccOper.GetPorperty(obAccCons, "InputMask");
 
                                         // The input mask is compared ignoring case and surrounding
                                         // spaces.
-                                        if (objobj.ToString().Trim().ToLower() == strLstCodes[1].Trim().ToLower())
+                                        if (objValue.ToString().Trim().ToLower() == strLstCodes[1].Trim().ToLower())
                                         {
 
                                             continue;
@@ -1280,7 +1275,7 @@ namespace MileBex
                                             strErrMsg = "文本框的密码设置有误";
 
                                             strRit = strLstCodes[1];
-                                            strFor = objobj.ToString();
+                                            strFor = objValue.ToString();
 
                                             Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErrMsg + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
                                             return 0;
@@ -1291,21 +1286,21 @@ namespace MileBex
                                 #region "ControlSource"
                                 case "source":
                                     {
-                                        string objobj = AccOper.GetPorperty(obAccCons, "ControlSource").ToString();
+                                        string strSource = AccOper.GetPorperty(obAccCons, "ControlSource").ToString();
 
                                         // The expected control source may list alternatives
                                         // separated by ';'. A match with any one of them passes.
                                         string[] strSetRow = strLstCodes[1].Split(new char[] { ';' });
 
-                                        bool flsg = false;
+                                        bool blnMatched = false;
 
                                         // ReplaceStr removes only the first '=', the first '[' and
                                         // the first ']'. Both sides get the same treatment, so
                                         // they stay comparable. For example, "=[Price]*[Qty]"
                                         // becomes "Price*[Qty]".
-                                        objobj = ReplaceStr(objobj, "=", "");
-                                        objobj = ReplaceStr(objobj, "[", "");
-                                        objobj = ReplaceStr(objobj, "]", "");
+                                        strSource = ReplaceStr(strSource, "=", "");
+                                        strSource = ReplaceStr(strSource, "[", "");
+                                        strSource = ReplaceStr(strSource, "]", "");
 
                                         for (int j = 0; j < strSetRow.Length; j++)
                                         {
@@ -1313,15 +1308,15 @@ namespace MileBex
                                             strSetRow[j] = ReplaceStr(strSetRow[j], "[", "");
                                             strSetRow[j] = ReplaceStr(strSetRow[j], "]", "");
 
-                                            if (objobj.ToUpper() == strSetRow[j].ToUpper())
+                                            if (strSource.ToUpper() == strSetRow[j].ToUpper())
                                             {
-                                                flsg = true;
+                                                blnMatched = true;
                                                 break;
                                             }
 
                                         }
 
-                                        if (flsg)
+                                        if (blnMatched)
                                         {
                                             continue;
                                         }
@@ -1329,7 +1324,7 @@ namespace MileBex
                                         {
                                             strErrMsg = "文本框数据源设置错误";
 
-                                            Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErrMsg + "\r\n题面要求操作：" + strLstCodes[1] + "\r\n用户实际操作：" + objobj + "\r\n");
+                                            Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErrMsg + "\r\n题面要求操作：" + strLstCodes[1] + "\r\n用户实际操作：" + strSource + "\r\n");
                                             return 0;
                                         }
                                     }
@@ -1386,7 +1381,7 @@ namespace MileBex
         /// returned through AccOper, so the caller can quit it even when this method throws.
         /// Returns null when nothing matches, after logging what was missing.
         /// </summary>
-        private object OpenDatabaseToOperate(ArrayList Morelist, string ConventionName, int Acc, string testPath, bool intFlag, ref AccessOperate AccOper)
+        private object OpenDatabaseToOperate(ArrayList Morelist, string ConventionName, int controlType, string testPath, bool checkType, ref AccessOperate AccOper)
         {
             string strFrmName = string.Empty;
             string strConName = string.Empty;
@@ -1449,12 +1444,12 @@ namespace MileBex
 
                                  if (temCons == Morelist[2].ToString().Trim().ToUpper())
                                 {
-                                    // With intFlag set, a control with the right name but a
-                                    // ControlType other than Acc is skipped, so a wrong control
-                                    // type counts as not found.
-                                    if (intFlag == true)
+                                    // With checkType set, a control with the right name but a
+                                    // ControlType other than controlType is skipped, so a wrong
+                                    // control type counts as not found.
+                                    if (checkType == true)
                                     {
-                                        if (Int32.Parse(obType.ToString()) == Acc)
+                                        if (Int32.Parse(obType.ToString()) == controlType)
                                         {
                                             strConName = temCons;
 
@@ -1525,7 +1520,7 @@ namespace MileBex
 
 
                                 // For reports the ControlType value is read but not compared, so
-                                // Acc and intFlag have no effect here.
+                                // controlType and checkType have no effect here.
                                 if (temCons == Morelist[2].ToString().Trim().ToUpper())
                                 {
                                         strConName = temCons;
@@ -1619,7 +1614,6 @@ namespace MileBex
         {
 
 
-            string strResultValue = string.Empty;
             int nLocal = 0;
             string[] strArray = new string[2];
 
@@ -1965,7 +1959,6 @@ namespace MileBex
             object objconItem = null;
 
             AccessOperate AccOper = null;
-            string ExceptMsg = string.Empty;
 
             string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
@@ -2075,8 +2068,8 @@ namespace MileBex
                             case "underline":
                                 {
                                     object objstr = AccOper.GetPorperty(objconItem, "FontUnderline");
-                                    bool strSetRow1 = strSetRow[1].Trim() == "1" ? true : false;
-                                    if (Boolean.Parse( objstr.ToString().Trim()) == strSetRow1)
+                                    bool blnExpected = strSetRow[1].Trim() == "1" ? true : false;
+                                    if (Boolean.Parse( objstr.ToString().Trim()) == blnExpected)
                                     {
                                         continue;
                                     }
@@ -2179,7 +2172,6 @@ namespace MileBex
         {
             #region  "变量声明"
 
-            string strFrmName = string.Empty;
 
             string strRit = string.Empty;
             string strFor = string.Empty;
@@ -2502,7 +2494,7 @@ namespace MileBex
                                             strRit = strSetRow[1];
                                             strFor = "设置错误或未设置";
 
-                                            bool flag = false;
+                                            bool blnMatched = false;
 
                                             try
                                             {
@@ -2539,11 +2531,11 @@ namespace MileBex
                                                                     return 0;
                                                                 }
                                                                 count++;
-                                                                flag = true;
+                                                                blnMatched = true;
                                                                 break;
                                                             }
                                                             count++;
-                                                            flag = true;
+                                                            blnMatched = true;
                                                             break;
                                                         }
                                                         else
@@ -2560,7 +2552,7 @@ namespace MileBex
                                                 // An error after a matching level was found is
                                                 // ignored. If levels run out before any match, the
                                                 // error is rethrown, and the outer catch scores 0.
-                                                if (!flag)
+                                                if (!blnMatched)
                                                 {
                                                     throw ex;
                                                 }
@@ -2647,8 +2639,6 @@ namespace MileBex
             AccessOperate AccOper = null;
 
             #region  "判断出入标志位是否正确"
-            string strRit = string.Empty;
-            string strFor = string.Empty;
             //应该包含3项
 
             string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
@@ -2807,10 +2797,9 @@ namespace MileBex
             object conCom = null;
             object conCodeMod = null;
 
-            bool blamacc = false;
+            bool blnFound = false;
             int formIndex = 0;
 
-            string strFrmName = string.Empty;
 
             string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
 
@@ -2856,11 +2845,11 @@ namespace MileBex
 
                     if (fromName == ("Form_" + wyc.MoreLst[0].ToString().Trim()).ToUpper ())
                     {
-                        blamacc = true;
+                        blnFound = true;
                         formIndex = i;
                     }
                 }
-                if (!blamacc)
+                if (!blnFound)
                 {
                     Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令，该约定要求对" + wyc.MoreLst[0].ToString() + "窗体编写事件，事件该窗体事件不存在\r\n");
                     return 0;
@@ -2882,7 +2871,7 @@ namespace MileBex
 
                 for (int i = 0; i < wyc.RowLst.Count; i++)
                 {
-                    blamacc = false;
+                    blnFound = false;
 
                     string[] eventcode = wyc.RowLst[i].ToString().Split(';');
 
@@ -2890,15 +2879,15 @@ namespace MileBex
                     {
                         // Every alternative is searched in the form's module found above. The
                         // line passes as soon as one alternative is found.
-                        bool bres = bool.Parse(AccOper.CallMethod(conCodeMod, "Find", new object[] { eventcode[j].ToString(), 1, 1, -1, -1, false, false }).ToString());
+                        bool bres = bool.Parse(AccOper.CallMethod(conCodeMod, "Find", new object[] { eventcode[j], 1, 1, -1, -1, false, false }).ToString());
 
                         if (bres == true)
                         {
-                            blamacc = true;
+                            blnFound = true;
                             break;
                         }
                     }
-                    if (!blamacc)
+                    if (!blnFound)
                     {
                         Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令，事件代码编写有误\r\n");
                         return 0;
@@ -2944,7 +2933,7 @@ namespace MileBex
         public int CheckMacroName(WyAccessCom wyc)
         {
             AccessOperate AccOper = null;
-            bool blamacc = false;
+            bool blnFound = false;
 
             string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
             #region  "判断出入标志位是否正确"
@@ -2970,15 +2959,15 @@ namespace MileBex
 
                 for (int i = 0; i < int.Parse(countmacro.ToString()); i++)
                 {
-                    object conCod = AccOper.GetPorperty(objmacs, "Item", new object[] { i });
+                    object objMacro = AccOper.GetPorperty(objmacs, "Item", new object[] { i });
 
-                    if(AccOper.GetPorperty(conCod,"Name").ToString ().Trim ().ToUpper ()==  wyc.MoreLst[0].ToString().Trim().ToUpper()    )
+                    if(AccOper.GetPorperty(objMacro,"Name").ToString ().Trim ().ToUpper ()==  wyc.MoreLst[0].ToString().Trim().ToUpper()    )
                     {
-                        blamacc = true;
+                        blnFound = true;
                     }
                 }
 
-                if (blamacc)
+                if (blnFound)
                 {
                     if (wyc.MoreLst.Count == 1)
                     {
@@ -3070,13 +3059,13 @@ namespace MileBex
             try
             {
 
-                bool intFlag = false;
+                bool checkType = false;
                 if (wyc.MoreLst.Count >= 4)
                 {
-                    intFlag = true;
+                    checkType = true;
                 }
 
-                obAccCons = OpenDatabaseToOperate(wyc.MoreLst, wyc.ConventionName, 111, strFullName, intFlag, ref AccOper);
+                obAccCons = OpenDatabaseToOperate(wyc.MoreLst, wyc.ConventionName, 111, strFullName, checkType, ref AccOper);
 
 
                 if (obAccCons == null) return 0;
@@ -3097,9 +3086,9 @@ namespace MileBex
 
                             case "decimal":
                                 {
-                                    object strObj = AccOper.GetPorperty(obAccCons, "DecimalPlaces");
+                                    object objValue = AccOper.GetPorperty(obAccCons, "DecimalPlaces");
 
-                                    if (Int32.Parse(strObj.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
+                                    if (Int32.Parse(objValue.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
                                     {
                                         continue;
                                     }
@@ -3108,12 +3097,12 @@ namespace MileBex
                                         strErr = "组合框的小数位数设置有误";
 
                                         strRit = strSetRow[1] + "位";
-                                        strFor = strObj.ToString() + "位";
+                                        strFor = objValue.ToString() + "位";
                                         if (Int32.Parse(strSetRow[1]) == 255)
                                         {
                                             strRit = "自动";
                                         }
-                                        else if (Int32.Parse(strObj.ToString()) == 255)
+                                        else if (Int32.Parse(objValue.ToString()) == 255)
                                         {
                                             strFor = "自动";
                                         }
@@ -3125,10 +3114,10 @@ namespace MileBex
                             #region "columncount"
                             case "columncount":
                                 {
-                                    object strObj = AccOper.GetPorperty(obAccCons, "ColumnCount");
+                                    object objValue = AccOper.GetPorperty(obAccCons, "ColumnCount");
 
 
-                                    if (Int32.Parse(strObj.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
+                                    if (Int32.Parse(objValue.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
                                     {
                                         continue;
                                     }
@@ -3137,7 +3126,7 @@ namespace MileBex
                                         strErr = "组合框的列数设置有误";
 
                                         strRit = strSetRow[1] + "列";
-                                        strFor = strObj.ToString() + "列";
+                                        strFor = objValue.ToString() + "列";
 
                                         Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErr + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
                                         return 0;
@@ -3147,12 +3136,12 @@ namespace MileBex
                             #region "columnheader"
                             case "columnheader":
                                 {
-                                    object strObj = AccOper.GetPorperty(obAccCons, "ColumnHeads");
+                                    object objValue = AccOper.GetPorperty(obAccCons, "ColumnHeads");
 
                                     // Access reports ColumnHeads as True/False, while the row
                                     // gives 0/1. 0 maps to "false" and 1 to "true"; other text is
                                     // compared in lower case.
-                                    if (strObj.ToString().ToLower() != (strSetRow[1] == "0" ? "false" : strSetRow[1]== "1" ? "true" : strSetRow[1].Trim().ToLower()))
+                                    if (objValue.ToString().ToLower() != (strSetRow[1] == "0" ? "false" : strSetRow[1]== "1" ? "true" : strSetRow[1].Trim().ToLower()))
                                     {
                                         strErr = "组合框是否显示列标题属性设置有误";
                                         if (Int32.Parse(strSetRow[1]) == 1)
@@ -3183,12 +3172,12 @@ namespace MileBex
 
                             case "columnwidth":
                                 {
-                                    object strObj = AccOper.GetPorperty(obAccCons, "ColumnWidths");
+                                    object objValue = AccOper.GetPorperty(obAccCons, "ColumnWidths");
 
                                     // ColumnWidths is parsed as a single integer, so only a
                                     // one-column width such as "1440" can be compared. A list like
                                     // "1440;720" throws, and the catch block scores 0.
-                                    if (Int32.Parse(strObj.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
+                                    if (Int32.Parse(objValue.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
                                     {
                                         continue;
                                     }
@@ -3197,7 +3186,7 @@ namespace MileBex
                                         strErr = "组合框的列宽属性设置有误";
 
                                         strRit = strSetRow[1];
-                                        strFor = strObj.ToString();
+                                        strFor = objValue.ToString();
 
                                         Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErr + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
                                         return 0;
@@ -3208,9 +3197,9 @@ namespace MileBex
                             #region "backstyle"
                             case "backstyle":
                                 {
-                                    object strObj = AccOper.GetPorperty(obAccCons, "BackStyle");
+                                    object objValue = AccOper.GetPorperty(obAccCons, "BackStyle");
 
-                                    if (Int32.Parse(strObj.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
+                                    if (Int32.Parse(objValue.ToString().Trim()) == Int32.Parse(strSetRow[1].Trim()))
                                     {
                                         continue;
                                     }
@@ -3238,9 +3227,9 @@ namespace MileBex
                             #region "ishyperlink"
                             case "ishyperlink":
                                 {
-                                    object strObj = AccOper.GetPorperty(obAccCons, "IsHyperlink");
+                                    object objValue = AccOper.GetPorperty(obAccCons, "IsHyperlink");
 
-                                    if (Convert.ToInt32(strObj) == Int32.Parse(strSetRow[1].Trim()))
+                                    if (Convert.ToInt32(objValue) == Int32.Parse(strSetRow[1].Trim()))
                                     {
                                         continue;
                                     }
@@ -3270,27 +3259,26 @@ namespace MileBex
                             case "rowsource":
                                 {
 
-                                    bool flag = false;
+                                    bool blnMatched = false;
 
-                                    string sss = string.Empty;
                                     // The expected row source may list alternatives separated by
                                     // '|'. They are compared with the whole RowSource text,
                                     // ignoring case.
-                                    string[] str2 = strSetRow[1].Split('|');
+                                    string[] strAlternatives = strSetRow[1].Split('|');
 
-                                    object strObj = null;
+                                    object objValue = null;
 
-                                    for (int k = 0; k < str2.Length; k++)
+                                    for (int k = 0; k < strAlternatives.Length; k++)
                                     {
-                                        strObj = AccOper.GetPorperty(obAccCons, "RowSource");
+                                        objValue = AccOper.GetPorperty(obAccCons, "RowSource");
 
-                                        if (strObj.ToString().ToUpper() == str2[k].ToUpper())
+                                        if (objValue.ToString().ToUpper() == strAlternatives[k].ToUpper())
                                         {
-                                            flag = true;
+                                            blnMatched = true;
                                         }
                                     }
 
-                                    if (flag)
+                                    if (blnMatched)
                                     {
                                         continue;
                                     }
@@ -3299,7 +3287,7 @@ namespace MileBex
                                         strErr = "组合框的行来源属性设置有误";
 
                                         strRit = strSetRow[1];
-                                        strFor = strObj.ToString();
+                                        strFor = objValue.ToString();
 
                                         Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令" + strErr + "\r\n题面要求操作：" + strRit + "\r\n用户实际操作：" + strFor + "\r\n");
                                         return 0;
@@ -3389,7 +3377,7 @@ namespace MileBex
             long lStart = 0;
             string strEdit = string.Empty;
             string strFullName = Path.Combine(wyc.TestPath, wyc.DbName);
-            bool bytalias = false;
+            bool blnCaseSensitive = false;
             try
             {
 
@@ -3414,15 +3402,15 @@ namespace MileBex
                     return 0;
                 }
 
-                bytalias = true;
+                blnCaseSensitive = true;
 
                 if (wyc.MoreLst.Count >= 5)
                 {
                     if (IsNumeric(wyc.MoreLst[4].ToString()) == true)
                     {
-                        // bytalias true means a case-sensitive comparison. A value of 1 turns it
-                        // off, so both sides are upper-cased.
-                        bytalias = long.Parse(wyc.MoreLst[4].ToString()) == 1 ? false : true;
+                        // blnCaseSensitive true means a case-sensitive comparison. A value of
+                        // 1 turns it off, so both sides are upper-cased.
+                        blnCaseSensitive = long.Parse(wyc.MoreLst[4].ToString()) == 1 ? false : true;
                     }
                     else
                     {
@@ -3472,7 +3460,7 @@ namespace MileBex
 
                 string[] strAnswers;
 
-                bool Flag = false;
+                bool blnNoMatch = false;
 
 
                 strText = ReadAccessFile(strFullName, wyc.MoreLst[0].ToString()).Trim();
@@ -3491,9 +3479,9 @@ namespace MileBex
                     return 0;
                 }
 
-                string code1 = string.Empty;
+                string strAnswerBlocks = string.Empty;
 
-                Flag = true;
+                blnNoMatch = true;
 
                 // The rows are joined with CRLF, without a trailing break, so the #F...#N blocks
                 // can span several rows.
@@ -3501,18 +3489,18 @@ namespace MileBex
                 {
                     if (i == wyc.RowLst.Count - 1)
                     {
-                        code1 += wyc.RowLst[i].ToString().Trim();
+                        strAnswerBlocks += wyc.RowLst[i].ToString().Trim();
                     }
                     else
                     {
-                        code1 = code1 + wyc.RowLst[i].ToString().Trim() + "\r\n";
+                        strAnswerBlocks = strAnswerBlocks + wyc.RowLst[i].ToString().Trim() + "\r\n";
                     }
                 }
 
                 // Each block between #F and #N is one acceptable answer, which may run over
                 // several lines. The lazy match keeps adjacent blocks apart, and the first block
                 // that matches passes the blank.
-                foreach (Match item in Regex.Matches(code1, "(?<=(#F))[.\\s\\S]*?(?=(#N))", RegexOptions.IgnoreCase))
+                foreach (Match item in Regex.Matches(strAnswerBlocks, "(?<=(#F))[.\\s\\S]*?(?=(#N))", RegexOptions.IgnoreCase))
                 {
                     if (item.Value != "")
                     {
@@ -3529,15 +3517,15 @@ namespace MileBex
                     if (GetStuModiAns(strText, j * 2 - 1, lStart, strAnswers.Length, ref strOrgAns, ref strErrMsg) == 0)
                     {
                         strOrgAns = TrimNullStr(strOrgAns);
-                        if ((bytalias ? strOrgAns : strOrgAns.ToUpper()) == (bytalias ? TrimNullStr(strEdit) : TrimNullStr(strEdit).ToUpper()))
+                        if ((blnCaseSensitive ? strOrgAns : strOrgAns.ToUpper()) == (blnCaseSensitive ? TrimNullStr(strEdit) : TrimNullStr(strEdit).ToUpper()))
                         {
-                            Flag = false;
+                            blnNoMatch = false;
                             break;
                         }
                     }
                 }
 
-                if (Flag == true)
+                if (blnNoMatch == true)
                 {
                     // The log shows the last answer tried and the student's text read for it.
                     Loger.LogNote("约定[ " + wyc.ConventionName + " ]命令，" + "第[" + j.ToString() + "]处操作错误\r\n" + "题面要求操作：内容为" + strEdit + "\r\n用户实际操作：内容为" + strOrgAns + "\r\n");
@@ -3822,7 +3810,6 @@ namespace MileBex
 
             AccessOperate AccOper = null;
             string strErr = string.Empty;
-            string strErrMsg = string.Empty;
 
             string strRit = string.Empty;
             string strFor = string.Empty;
@@ -3844,13 +3831,13 @@ namespace MileBex
             try
             {
 
-                bool intFlag = false;
+                bool checkType = false;
                 if (wyc.MoreLst.Count >= 4)
                 {
-                    intFlag = true;
+                    checkType = true;
                 }
 
-                obAccCons = OpenDatabaseToOperate(wyc.MoreLst, wyc.ConventionName, 106, strFullName, intFlag, ref AccOper);
+                obAccCons = OpenDatabaseToOperate(wyc.MoreLst, wyc.ConventionName, 106, strFullName, checkType, ref AccOper);
 
 
                 if (obAccCons == null) return 0;
@@ -3872,13 +3859,11 @@ namespace MileBex
                             case "rowsource":
                                 {
 
-                                    bool flag = false;
+                                    bool blnMatched = false;
 
-                                    string sss = string.Empty;
+                                    string[] strAlternatives = strSetRow[1].Split('|');
 
-                                    string[] str2 = strSetRow[1].Split('|');
-
-                                    for (int k = 0; k < str2.Length; k++)
+                                    for (int k = 0; k < strAlternatives.Length; k++)
                                     {
                                         // The "rowsource" key is compared with ControlSource, not
                                         // RowSource. It also needs ControlType 106, even when the
@@ -3886,14 +3871,14 @@ namespace MileBex
                                         // separated by '|'.
                                         object conSrc =  AccOper.GetPorperty(obAccCons,"ControlSource");
                                         object obType = AccOper.GetPorperty(obAccCons, "ControlType");
-                                        if (conSrc.ToString().Trim().ToUpper() == str2[k].Trim().ToUpper() && Int32.Parse(obType.ToString()) == 106)
+                                        if (conSrc.ToString().Trim().ToUpper() == strAlternatives[k].Trim().ToUpper() && Int32.Parse(obType.ToString()) == 106)
                                         {
-                                            flag = true;
+                                            blnMatched = true;
                                             break;
                                         }
                                     }
 
-                                    if (flag)
+                                    if (blnMatched)
                                     {
                                         continue;
                                     }
