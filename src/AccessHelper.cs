@@ -61,8 +61,8 @@ namespace MileBex
         }
 
         /// <summary>
-        /// Disposes the shared connection and command after closing them, so every call that
-        /// reaches this leaves the instance unusable for later calls on the same object.
+        /// When the shared connection is open, closes it and disposes it and the command;
+        /// openConnection sets the connection string again, so a later call can reopen it.
         /// </summary>
         private void closeConnection()
         {
@@ -384,7 +384,7 @@ namespace MileBex
         {
             List<FieldInfo> resultInfos = new List<FieldInfo>();
             AccessOperate VB_operate =null;
-            object ObjCurDBs = null;
+            object objCurData = null;
             object objAllT = null;
             object objTCount = null;
             object objCurDBs = null;
@@ -400,9 +400,9 @@ namespace MileBex
              
                 VB_operate = new AccessOperate(db);
                 // 第一步，获取CurrentData对象
-                ObjCurDBs = VB_operate.GetPorperty(VB_operate.AccApp, "CurrentData");
+                objCurData = VB_operate.GetPorperty(VB_operate.AccApp, "CurrentData");
                 // 第二步，通过引用AllTables，遍历指定数据库中的表
-                objAllT = VB_operate.GetPorperty(ObjCurDBs, "AllTables");//获取属性
+                objAllT = VB_operate.GetPorperty(objCurData, "AllTables");//获取属性
                 //获取对象的数量
                 objTCount = VB_operate.GetPorperty(objAllT, "Count");
             
@@ -417,9 +417,9 @@ namespace MileBex
                     if (VB_operate.GetPorperty(objTableDef, "Name").ToString().Trim().ToUpper() == tableName.ToUpper())
                     {
                         // CurrentDb returns a database object that is closed in finally; it is
-                        // kept in objCurDBs, which is separate from ObjCurDBs that holds
+                        // kept in objCurDBs, which is separate from objCurData that holds
                         // CurrentData.
-                        objCurDBs = VB_operate.CallMethod(VB_operate.AccApp, "CurrentDb", (object[])null);//方法
+                        objCurDBs = VB_operate.CallMethod(VB_operate.AccApp, "CurrentDb", null);//方法
                         objTables = VB_operate.GetPorperty(objCurDBs, "TableDefs", new[] { tableName });
                      
                         objFields = VB_operate.GetPorperty(objTables, "Fields");
@@ -499,7 +499,7 @@ namespace MileBex
             }
             finally
             {
-                ObjCurDBs = null;
+                objCurData = null;
                 objAllT = null;
                 objTCount = null;
                 if (objCurDBs != null)
@@ -575,12 +575,11 @@ namespace MileBex
             AccessOperate VB_operate = null;
             object objCurDBs = null;
             object objTables = null;
-            object objCount = null;
             object objAttribute = null;
             try
             {
                 VB_operate = new AccessOperate(db);
-                objCurDBs = VB_operate.CallMethod(VB_operate.AccApp, "CurrentDb", (object[])null);//方法              
+                objCurDBs = VB_operate.CallMethod(VB_operate.AccApp, "CurrentDb", null);//方法              
                 objTables = VB_operate.GetPorperty(objCurDBs, "TableDefs", new object[] { tableName});
                 objAttribute = VB_operate.GetPorperty(objTables, "Properties");
                 int count = int.Parse(VB_operate.GetPorperty(objAttribute, "Count").ToString());
@@ -620,7 +619,6 @@ namespace MileBex
 
                 objCurDBs = null;
                 objTables = null;
-                objCount = null;
                 objAttribute = null;
 
                 if (VB_operate != null) { VB_operate.Quit(); }

@@ -21,8 +21,7 @@ namespace MileBex
         {
             try
             {
-                int num = Convert.ToInt32(numStr);
-                return num;
+                return Convert.ToInt32(numStr);
             }
             catch
             {
@@ -57,7 +56,7 @@ namespace MileBex
                 currDb = accOper.GetPorperty(accOper.AccApp, "CurrentData");
                 queryDefs = accOper.GetPorperty(currDb, "AllQueries");
                 queryCount = accOper.GetPorperty(queryDefs, "Count");
-                // The Count is read again on every pass through the loop. Each pass is a COM call.
+                // Count is fetched once; only its text is parsed again on every pass through the loop.
                 for (int i = 0; i < int.Parse(queryCount.ToString()); i++)
                 {
                     queryDef = accOper.GetPorperty(queryDefs, "Item", new object[] { i });
@@ -255,16 +254,16 @@ namespace MileBex
                     {
                         for (int i = 0; i < queryTable.Columns.Count; i++)
                         {
-                            bool colNo = false;
+                            bool colFound = false;
                             for (int j = 0; j < com.RowLst.Count; j++)
                             {
                                 if (com.RowLst[j].ToString().Trim().ToLower() == queryTable.Columns[i].ColumnName.Trim().ToLower())
                                 {
-                                    colNo = true;
+                                    colFound = true;
                                     break;
                                 }
                             }
-                            if (!colNo)
+                            if (!colFound)
                             {
                                 Loger.LogNote("[CheckQueryDefAcc]数据库" + com.DbName + "的表" + com.TableName + "的列名与约束中的列名不匹配！");
                                 return 0;
@@ -571,7 +570,7 @@ namespace MileBex
             Loger.LogNote("[CheckQueryPar]数据库路径" + path + "！");
             try
             {
-                string[] parameters;
+                string[] viewRestrictions;
                 help.openConnection(path);
                 string[] restrictions = { null, null, com.MoreLst[0].ToString(), null };
                 Loger.LogNote("[CheckQueryPar]开始获取存储过程信息");
@@ -609,9 +608,9 @@ namespace MileBex
                         }
                     }
                 }
-                parameters = new string[] { null, null, com.MoreLst[0].ToString() };
+                viewRestrictions = new string[] { null, null, com.MoreLst[0].ToString() };
                 Loger.LogNote("[CheckQueryPar]开始获取视图信息");
-                DataTable viewTable = help.conn.GetSchema("Views", parameters);
+                DataTable viewTable = help.conn.GetSchema("Views", viewRestrictions);
                 foreach (DataRow row in viewTable.Rows)
                 {
                     if (com.MoreLst[0].ToString().Trim().ToLower() == row["table_name"].ToString().ToLower())
@@ -1746,8 +1745,7 @@ namespace MileBex
                                         DefaultValu = DefaultValu.Replace("#", "");
                                         try
                                         {
-                                            DateTime temp = DateTime.Parse(DefaultValu);
-                                            DefaultValu = temp.ToString("yyyy-MM-dd");
+                                            DefaultValu = DateTime.Parse(DefaultValu).ToString("yyyy-MM-dd");
                                         }
                                         catch { }
                                     }
