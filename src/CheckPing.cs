@@ -480,7 +480,7 @@ namespace MileBex
                 }
                 for (int i = 0; i < dbTable.Columns.Count; i++)
                 {
-                    int use = -1;
+                    int expectedIndex = -1;
                     for (int j = 0; j < correctRow.Length; j++)
                     {
                         // Columns are matched by name, ignoring case and spaces, so the expected
@@ -488,11 +488,11 @@ namespace MileBex
                         // the index into each expected row.
                         if (dbTable.Columns[i].ColumnName.ToLower().Trim() == correctRow[j].Trim().ToLower())
                         {
-                            use = j;
+                            expectedIndex = j;
                             break;
                         }
                     }
-                    if (use == -1)
+                    if (expectedIndex == -1)
                     {
                         Loger.LogNote("[CheckQueryResult]数据库" + com.DbName + "中表" + dbTable.TableName + "中不存在列名" + dbTable.Columns[i].ColumnName + "！");
                         return 0;
@@ -500,7 +500,7 @@ namespace MileBex
                     for (int j = 0; j < dbTable.Rows.Count; j++)
                     {
                         bool isRight = false;
-                        string correct = com.RowLst[j + 1].ToString().Split(new char[] { '|' })[use].Trim().ToLower();
+                        string correct = com.RowLst[j + 1].ToString().Split(new char[] { '|' })[expectedIndex].Trim().ToLower();
                         // A "*" in an expected cell accepts any value.
                         if (dbTable.Rows[j][i].ToString().Trim().ToLower() == correct || correct == "*")
                         {
@@ -881,7 +881,7 @@ namespace MileBex
                         ctlsObj = accOper.GetPorperty(sectionObj, "Controls");
                         ctlCount = accOper.GetPorperty(ctlsObj, "Count");
                         bool result = false;
-                        bool zc = true;
+                        bool kindAllowed = true;
                         for (int j = 0; j < int.Parse(ctlCount.ToString()); j++)
                         {
                             ctlObj = accOper.GetPorperty(ctlsObj, "Item", new object[] { j });
@@ -895,7 +895,7 @@ namespace MileBex
                             else if (int.Parse(ctlTypeObj.ToString()) == 101 && com.MoreLst[1].ToString().Trim() == "1")
                             {
                                 Loger.LogNote("[CheckReportType]" + com.ErrInfo + "！");
-                                zc = false;
+                                kindAllowed = false;
                                 break;
                             }
                         }
@@ -903,7 +903,7 @@ namespace MileBex
                         {
                             return com.QValue;
                         }
-                        if (!zc)
+                        if (!kindAllowed)
                         {
                             return 0;
                         }
@@ -925,7 +925,7 @@ namespace MileBex
                             else if (int.Parse(ctlTypeObj.ToString()) == 100 && com.MoreLst[1].ToString().Trim() == "1")
                             {
                                 Loger.LogNote("[CheckReportType]" + com.ErrInfo + "！");
-                                zc = false;
+                                kindAllowed = false;
                                 break;
 
                             }
@@ -942,7 +942,7 @@ namespace MileBex
                             }
 
                         }
-                        if (!zc)
+                        if (!kindAllowed)
                         {
                             return 0;
 
@@ -1260,7 +1260,7 @@ namespace MileBex
                             ctlObj = accOper.GetPorperty(ctlsObj, "Item", new object[] { j });
                             if (accOper.GetPorperty(ctlObj, "Name").ToString().Trim().ToUpper() == com.MoreLst[2].ToString().Trim().ToUpper())
                             {
-                                bool pr = true;
+                                bool propsMatch = true;
                                 for (int k = 0; k < com.RowLst.Count; k++)
                                 {
                                     // Each RowLst entry has the form Property=Value. Double quotes
@@ -1270,12 +1270,12 @@ namespace MileBex
                                     string[] ss = com.RowLst[k].ToString().Split(new char[] { '=' });
                                     if (accOper.GetPorperty(ctlObj, ss[0].Trim()).ToString().Trim().ToLower().Replace("\"", "") != ss[1].Trim().ToLower().Replace("\"", ""))
                                     {
-                                        pr = false;
+                                        propsMatch = false;
                                         break;
                                     }
 
                                 }
-                                if (pr)
+                                if (propsMatch)
                                 {
                                     Loger.LogNote("[CheckButton]检测命令按钮的属性正确！");
                                     return com.QValue;
@@ -1548,9 +1548,9 @@ namespace MileBex
                             // without '=' makes IndexOf return -1 and Substring throw, which is
                             // caught and scores 0.
                             int i = str.IndexOf("=");
-                            string[] mm = new string[2] { str.Substring(0, i), str.Substring(i + 1) };
-                            // mm always has two elements, so this branch is never taken.
-                            if (mm.Length < 2)
+                            string[] pair = new string[2] { str.Substring(0, i), str.Substring(i + 1) };
+                            // pair always has two elements, so this branch is never taken.
+                            if (pair.Length < 2)
                             {
                                 Loger.LogNote("[FieldProperty]约定设置错误！");
                                 return 0;
@@ -1558,13 +1558,13 @@ namespace MileBex
                             // The field named by MoreLst[0] is looked up again for each RowLst
                             // entry.
                             queryDbField = accOper.GetPorperty(queryObj, "Fields", new object[] { com.MoreLst[0].ToString().Trim() });
-                            switch (mm[0])
+                            switch (pair[0])
                             {
                                 case "m":
                                     //检测输入掩码
                                     object im = accOper.GetPorperty(queryDbField, "Properties", new object[] { "inputmask" });
                                     if (accOper.GetPorperty(im, "value").ToString().ToLower().Replace("\"", "").Trim()
-                                        != mm[1])
+                                        != pair[1])
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
                                         im = null;
@@ -1574,7 +1574,7 @@ namespace MileBex
                                 case "sz":
                                     object sz = accOper.GetPorperty(queryDbField, "Properties", new object[] { "Size" });
                                     if (accOper.GetPorperty(sz, "Value").ToString().ToLower().Replace("\"", "").Trim().Trim()
-                                        != mm[1])
+                                        != pair[1])
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
                                         sz = null;
@@ -1584,7 +1584,7 @@ namespace MileBex
                                 case "dp":
                                     object dp = accOper.GetPorperty(queryDbField, "Properties", new object[] { "DecimalPlaces" });
                                     if (accOper.GetPorperty(dp, "Value").ToString().ToLower().Replace("\"", "").Trim()
-                                        != mm[1])
+                                        != pair[1])
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
                                         dp = null;
@@ -1592,7 +1592,7 @@ namespace MileBex
                                     }
                                     break;
                                 case "se":
-                                    string[] se = mm[1].Trim().Split(new char[] { '|' });
+                                    string[] se = pair[1].Trim().Split(new char[] { '|' });
                                     object sedisplaycontrol = accOper.GetPorperty(queryDbField, "Properties", new object[] { "displaycontrol" });
                                     string sedisplayvalue = accOper.GetPorperty(sedisplaycontrol, "Value").ToString().ToLower().Replace("\"", "").Trim();
                                     object seRowSourceType = accOper.GetPorperty(queryDbField, "Properties", new object[] { "RowSourceType" });
@@ -1618,7 +1618,7 @@ namespace MileBex
                                     string ValidationRul = accOper.GetPorperty(queryDbField, "ValidationRule").ToString().ToLower().Replace("\"", "").Trim();
                                     // The r, t, c and d keys accept any of several '|'-separated
                                     // alternatives.
-                                    string[] ValidationRule = mm[1].Trim().Split(new char[] { '|' });
+                                    string[] ValidationRule = pair[1].Trim().Split(new char[] { '|' });
                                     bool r = false;
                                     for (int j = 0; j < ValidationRule.Length; j++)
                                     {
@@ -1636,7 +1636,7 @@ namespace MileBex
                                     break;
                                 case "t":
                                     string ValidationTex = accOper.GetPorperty(queryDbField, "ValidationText").ToString().ToLower().Replace("\"", "").Trim();
-                                    string[] ValidationText = mm[1].Split(new char[] { '|' });
+                                    string[] ValidationText = pair[1].Split(new char[] { '|' });
                                     r = false;
                                     for (int j = 0; j < ValidationText.Length; j++)
                                     {
@@ -1654,7 +1654,7 @@ namespace MileBex
                                     break;
                                 case "n":
                                     if (accOper.GetPorperty(queryDbField, "Required").ToString().ToLower().Replace("\"", "").Trim()
-                                        != mm[1])
+                                        != pair[1])
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
                                         return 0;
@@ -1663,7 +1663,7 @@ namespace MileBex
                                 case "c":
                                     object obc = accOper.GetPorperty(queryDbField, "Properties", new object[] { "caption" });
                                     string tmpc = accOper.GetPorperty(obc, "Value").ToString().ToLower().Replace("\"", "").Trim();
-                                    string[] caption = mm[1].Split(new char[] { '|' });
+                                    string[] caption = pair[1].Split(new char[] { '|' });
                                     r = false;
                                     for (int j = 0; j < caption.Length; j++)
                                     {
@@ -1682,21 +1682,21 @@ namespace MileBex
                                     break;
                                 case "f":
                                     //检测冻结列
-                                    object lj = accOper.GetPorperty(queryObj, "Properties", new object[] { "FrozenColumns" });
-                                    int frozenIndex = Convert.ToInt32(accOper.GetPorperty(lj, "Value").ToString().ToLower().Replace("\"", "").Trim());
+                                    object frozenProp = accOper.GetPorperty(queryObj, "Properties", new object[] { "FrozenColumns" });
+                                    int frozenIndex = Convert.ToInt32(accOper.GetPorperty(frozenProp, "Value").ToString().ToLower().Replace("\"", "").Trim());
                                     // For the f key, the table's FrozenColumns must be above 1.
                                     // Then the field's ColumnOrder must equal the expected value.
                                     // A FrozenColumns of 1 or less fails at once.
                                     if (frozenIndex > 1)
                                     {
                                         //检测列的次序
-                                        object zf = accOper.GetPorperty(queryDbField, "Properties", new object[] { "ColumnOrder" });
-                                        if (accOper.GetPorperty(zf, "Value").ToString().ToLower().Replace("\"", "").Trim()
-                                            != mm[1].Trim())
+                                        object orderProp = accOper.GetPorperty(queryDbField, "Properties", new object[] { "ColumnOrder" });
+                                        if (accOper.GetPorperty(orderProp, "Value").ToString().ToLower().Replace("\"", "").Trim()
+                                            != pair[1].Trim())
                                         {
                                             Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
-                                            lj = null;
-                                            zf = null;
+                                            frozenProp = null;
+                                            orderProp = null;
                                             return 0;
                                         }
                                     }
@@ -1708,8 +1708,8 @@ namespace MileBex
                                     break;
                                 case "nf":
                                     //检测字段不能是冻结列
-                                    lj = accOper.GetPorperty(queryObj, "Properties", new object[] { "FrozenColumns" });
-                                    frozenIndex = Convert.ToInt32(accOper.GetPorperty(lj, "Value").ToString().ToLower().Replace("\"", "").Trim());
+                                    frozenProp = accOper.GetPorperty(queryObj, "Properties", new object[] { "FrozenColumns" });
+                                    frozenIndex = Convert.ToInt32(accOper.GetPorperty(frozenProp, "Value").ToString().ToLower().Replace("\"", "").Trim());
                                     object zfd = accOper.GetPorperty(queryDbField, "Properties", new object[] { "ColumnOrder" });
                                     int colindex = Convert.ToInt32(accOper.GetPorperty(zfd, "Value").ToString().ToLower().Replace("\"", ""));
                                     // For the nf key, a field fails if its ColumnOrder lies within
@@ -1718,7 +1718,7 @@ namespace MileBex
                                     if (colindex < frozenIndex && colindex != 0)
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
-                                        lj = null;
+                                        frozenProp = null;
                                         zfd = null;
                                         return 0;
                                     }
@@ -1727,7 +1727,7 @@ namespace MileBex
                                     //检测列是否隐藏
                                     object hi = accOper.GetPorperty(queryDbField, "Properties", new object[] { "ColumnHidden" });
                                     if (accOper.GetPorperty(hi, "Value").ToString().ToLower().Replace("\"", "")
-                                        != mm[1])
+                                        != pair[1])
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
                                         hi = null;
@@ -1749,7 +1749,7 @@ namespace MileBex
                                         }
                                         catch { }
                                     }
-                                    string[] DefaultValue = mm[1].Split(new char[] { '|' });
+                                    string[] DefaultValue = pair[1].Split(new char[] { '|' });
                                     r = false;
                                     for (int j = 0; j < DefaultValue.Length; j++)
                                     {
@@ -1772,7 +1772,7 @@ namespace MileBex
                                     // names used in the expected answers. Any other format string
                                     // passes through unchanged.
                                     strformat = getChinaDataCode(strformat);  //转换
-                                    if (strformat.ToLower() != mm[1])
+                                    if (strformat.ToLower() != pair[1])
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
                                         forma = null;
@@ -1785,7 +1785,7 @@ namespace MileBex
                                     // Number formats are mapped the same way, to the Chinese
                                     // display names.
                                     strformat = getChinaMoney(strformat);  //转换
-                                    if (strformat.ToLower() != mm[1])
+                                    if (strformat.ToLower() != pair[1])
                                     {
                                         Loger.LogNote("[Acc_Checkfieldrule]" + com.ErrInfo + "！");
                                         forma = null;
@@ -1980,16 +1980,16 @@ namespace MileBex
                 }
                 for (int i = 0; i < dbTable.Columns.Count; i++)
                 {
-                    int use = -1;
+                    int expectedIndex = -1;
                     for (int j = 0; j < correctRow.Length; j++)
                     {
                         if (dbTable.Columns[i].ColumnName.ToLower().Trim() == correctRow[j].Trim().ToLower())
                         {
-                            use = j;
+                            expectedIndex = j;
                             break;
                         }
                     }
-                    if (use == -1)
+                    if (expectedIndex == -1)
                     {
                         Loger.LogNote("[CheckQueryNewTable]数据库" + com.DbName + "中表" + com.MoreLst[1].ToString().ToLower() + "中不存在列名" + dbTable.Columns[i].ColumnName + "！");
                         return 0;
@@ -1997,7 +1997,7 @@ namespace MileBex
                     for (int j = 0; j < dbTable.Rows.Count; j++)
                     {
                         bool isRight = false;
-                        string correct = com.RowLst[j + 1].ToString().Split(new char[] { '|' })[use].Trim().ToLower();
+                        string correct = com.RowLst[j + 1].ToString().Split(new char[] { '|' })[expectedIndex].Trim().ToLower();
                         if (dbTable.Rows[j][i].ToString().Trim().ToLower() == correct || correct == "*")
                         {
                             isRight = true;
@@ -2069,7 +2069,7 @@ namespace MileBex
             AccessOperate accOper = null;
             try
             {
-                bool zc = true;
+                bool kindAllowed = true;
                 accOper = new AccessOperate(Path.Combine(com.TestPath, com.DbName));
                 foreach (string str in com.RowLst)
                 {
@@ -2079,15 +2079,15 @@ namespace MileBex
                     string[] set = str.Split(new string[] { "=" }, StringSplitOptions.None);
                     if (accOper.CallMethod(accOper.AccApp, "GetOption", new object[] { set[0] }).ToString() == set[1])
                     {
-                        zc = true;
+                        kindAllowed = true;
                     }
                     else
                     {
-                        zc = false;
+                        kindAllowed = false;
                         break;
                     }
                 }
-                if (zc)
+                if (kindAllowed)
                 {
                     return com.QValue;
                 }

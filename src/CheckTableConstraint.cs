@@ -2206,7 +2206,7 @@ namespace MileBex
                                 {
                                     // Substring(1) drops the leading comma left by the +=
                                     // concatenation above.
-                                    if (!IsExistRation(attrString.Substring(1), objAttr))
+                                    if (!IsExistRelation(attrString.Substring(1), objAttr))
                                     {
                                         isExist = false;
                                         Loger.LogNote("[CheckRelationAcc]" + com.ConventionName + "检测关联失败！");
@@ -2281,14 +2281,14 @@ namespace MileBex
         /// <param name="strRelation"></param>
         /// <param name="objAttributes"></param>
         /// <returns></returns>
-        private bool IsExistRation(string strRelation,Object objAttributes)
+        private bool IsExistRelation(string strRelation,Object objAttributes)
         {
             string[] attr = strRelation.Split(new string[] { "," }, StringSplitOptions.None);
             //调用获得指定的关系属性的方法
-            string ration = GetRation(objAttributes);
+            string relation = GetRelation(objAttributes);
             for (int i = 0; i < attr.Length; i++)
 			{
-			    if(!ration.Contains(attr[i]))
+			    if(!relation.Contains(attr[i]))
 			    {
 			        return false;
 			    }
@@ -2300,10 +2300,10 @@ namespace MileBex
         /// </summary>
         /// <param name="objAttributes">关系属性</param>
         /// <returns></returns>
-        private string GetRation(Object objAttributes)
+        private string GetRelation(Object objAttributes)
         {
             long flag = 0, attributes = Convert.ToInt64(objAttributes.ToString());
-            string strReation = "";
+            string strRelation = "";
             
             //检查最低位 0为“参照完整性”、1为“唯一性”、2为“不强制参照完整性”
             flag =attributes % 4;
@@ -2312,13 +2312,13 @@ namespace MileBex
             switch (flag)
             {
                 case 0:
-                    strReation = "dbEnforce";
+                    strRelation = "dbEnforce";
                     break;
                 case 1:
-                    strReation = "dbRelationUnique";
+                    strRelation = "dbRelationUnique";
                     break;
                case 2:
-                    strReation = "dbRelationDontEnforce";
+                    strRelation = "dbRelationDontEnforce";
                     break;
                 default:
                     break;
@@ -2329,10 +2329,10 @@ namespace MileBex
             switch (flag)
             {
                 case 0:
-                    strReation += ",dbRationNoInherited";
+                    strRelation += ",dbRationNoInherited";
                     break;
                 case 1:
-                    strReation += ",dbRelationInherited";
+                    strRelation += ",dbRelationInherited";
                     break;
             }
             //检查第9位 0为不支持更新、1为支持更新
@@ -2340,10 +2340,10 @@ namespace MileBex
             switch (flag)
             {
                 case 0:
-                    strReation += ",dbNoUpdateCascade";
+                    strRelation += ",dbNoUpdateCascade";
                     break;
                 case 1:
-                    strReation += ",dbRelationUpdateCascade";
+                    strRelation += ",dbRelationUpdateCascade";
                     break;
             }
             //第12位 0为不支持删除、1为支持删除
@@ -2351,10 +2351,10 @@ namespace MileBex
             switch (flag)
             {
                 case 0:
-                    strReation += ",dbNoDeleteCascade";
+                    strRelation += ",dbNoDeleteCascade";
                     break;
                 case 1:
-                   strReation += ",dbRelationDeleteCascade";
+                   strRelation += ",dbRelationDeleteCascade";
                     break;
             }
             //第24位 0表示表之间的连接是内连接、1表示表之间的连接是左连接、2表示表之间的连接是右连接
@@ -2362,17 +2362,17 @@ namespace MileBex
             switch (flag)
             {
                 case 0:
-                    strReation += ",dbNoLeftRight";
+                    strRelation += ",dbNoLeftRight";
                     break;
                 case 1:
-                    strReation +=",dbRelationLeft";
+                    strRelation +=",dbRelationLeft";
                     break;
                 case 2:
-                    strReation +=",dbRelationRight";
+                    strRelation +=",dbRelationRight";
                     break;
             }
             
-            return strReation;
+            return strRelation;
         }
 
        /// <summary>
